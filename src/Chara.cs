@@ -114,7 +114,6 @@ public class Chara : MonoBehaviour
             lengankanan.sprite = Resources.Load<Sprite>("dress/" + Reg.idLenganKanan);
             lengankiri.sprite = Resources.Load<Sprite>("dress/" + Reg.idLengankiri);
             face.sprite = Resources.Load<Sprite>("Face/" + Reg.idFace);
-            Reg.EyescurrentCustomer = 2;
 
         }
     }

@@ -16,6 +16,6 @@ public class PurchaserButton : MonoBehaviour, IPointerClickHandler
             Application.platform == RuntimePlatform.OSXPlayer) {
             productName = iOSProductName;
         }
-            IAPHandler.instance.HandlePurchase(productName);
+            Purchaser.instance.BuyProduct(productName);
     }
 }

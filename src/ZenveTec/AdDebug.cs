@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using JalmevanAPI;
+using static JalmevanAPI;
 
 namespace ZenveTec
 {
@@ -155,7 +155,7 @@ namespace ZenveTec
         //test showing more games
         public void ShowMoreGames()
         {
-            JalmevanAPI.JalmevanAPI.ShowMoreGames();
+            JalmevanAPI.ShowMoreGames();
         }
 
         public void ShowTestSuite()

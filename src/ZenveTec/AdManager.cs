@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using Heyzap;
-using JalmevanAPI;
+using static JalmevanAPI;
 
 namespace ZenveTec
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using JalmevanAPI;
+using static JalmevanAPI;
 
 namespace ZenveTec
 {

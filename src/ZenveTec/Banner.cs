@@ -29,7 +29,7 @@ namespace ZenveTec
         {
             var newValue = IsAppInstalled(bundleID);
             if (hasCheckedInstallState && installed != newValue)
-                JalmevanAPI.JalmevanAPI.LogEvent("install_from_banner", "install", newValue.ToString());
+                JalmevanAPI.LogEvent("install_from_banner", "install", newValue.ToString());
 
             installed = newValue;
             hasCheckedInstallState = true;
