@@ -103,7 +103,8 @@ namespace UnityEngine
 
         internal static void Step(Coroutine c)
         {
-            if (!c.routine.MoveNext()) { c.done = true; return; }
+            try { if (!c.routine.MoveNext()) { c.done = true; return; } }
+            catch (Exception e) { Debug.LogError(e); c.done = true; return; }
             c.waitingOn = c.routine.Current;
             if (c.waitingOn is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
         }

@@ -87,6 +87,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+        public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
         public static GameObject Find(string name) =>
             Engine.objects.FirstOrDefault(o => !o.destroyed && !o.asset && o.name == name && o.activeInHierarchy);
@@ -144,7 +145,8 @@ namespace UnityEngine
         internal void Call(string method)
         {
             var m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            m?.Invoke(this, null);
+            try { m?.Invoke(this, null); }
+            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
     }
 

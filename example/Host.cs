@@ -1,0 +1,168 @@
+// The host: plays the engine's part for the game's scripts. It registers the scenes and prefabs
+// (built in code, as Unity's scene files are not here), loads Home, and runs one command a line.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static partial class Host
+{
+    static bool registered;
+
+    static partial void RegisterHome();
+    static partial void RegisterReception();
+    static partial void RegisterPantry();
+    static partial void RegisterSparkle();
+    static partial void RegisterFruit();
+    static partial void RegisterCashier();
+    static partial void RegisterMoreGames();
+    static partial void RegisterAdDebug();
+
+    /// <summary>Registers every scene and prefab with the engine (once), then loads Home.</summary>
+    public static void Start()
+    {
+        if (!registered)
+        {
+            RegisterHome();
+            RegisterReception();
+            RegisterPantry();
+            RegisterSparkle();
+            RegisterFruit();
+            RegisterCashier();
+            RegisterMoreGames();
+            RegisterAdDebug();
+            registered = true;
+        }
+        SceneManager.LoadScene("Home");
+        Engine.Frame();
+        Engine.Frame();
+    }
+
+    /// <summary>Runs one command line; prints what happens, or one error line.</summary>
+    public static void Execute(string line)
+    {
+        var words = Split(line);
+        if (words.Count == 0 || words[0].StartsWith("#")) return;
+        try
+        {
+            switch (words[0])
+            {
+                case "load":
+                    SceneManager.LoadScene(words[1]);
+                    Engine.Frame();
+                    Engine.Frame();
+                    break;
+                case "call":
+                    Call(words[1], words[2], words.Count > 3 ? words[3] : null);
+                    Engine.Frame();
+                    break;
+                case "mouse":
+                    Input.mousePosition = new Vector3(Num(words[1]), Num(words[2]), 0);
+                    if (words.Count > 3 && words[3] == "down") Input.Press();
+                    if (words.Count > 3 && words[3] == "up") Input.Release();
+                    Engine.Frame();
+                    break;
+                case "wait":
+                    Engine.Run(Num(words[1]));
+                    break;
+                case "show":
+                    Console.WriteLine(words[1] == "Reg" ? ShowStatics(typeof(Reg)) : Show(Find(words[1], false)));
+                    break;
+                default:
+                    throw new HostError("unknown command " + words[0]);
+            }
+        }
+        catch (HostError e) { Console.WriteLine("error: " + e.Message); }
+        catch (ArgumentOutOfRangeException) { Console.WriteLine("error: missing argument in: " + line); }
+    }
+
+    class HostError : Exception { public HostError(string m) : base(m) { } }
+
+    static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    static List<string> Split(string line)
+    {
+        var words = new List<string>();
+        var word = new StringBuilder();
+        bool quoted = false, any = false;
+        foreach (char ch in line.Trim())
+        {
+            if (ch == '"') { quoted = !quoted; any = true; }
+            else if (ch == ' ' && !quoted) { if (any) words.Add(word.ToString()); word.Clear(); any = false; }
+            else { word.Append(ch); any = true; }
+        }
+        if (any) words.Add(word.ToString());
+        return words;
+    }
+
+    static GameObject Find(string name, bool activeOnly)
+    {
+        var go = activeOnly ? GameObject.Find(name) : Engine.FindAny(name);
+        return go ?? throw new HostError("no " + (activeOnly ? "active " : "") + "object " + name);
+    }
+
+    /// <summary>A button's or an animation event's call: Type.Method of the component on the named active object.</summary>
+    static void Call(string objectName, string target, string arg)
+    {
+        var go = Find(objectName, true);
+        int dot = target.LastIndexOf('.');
+        if (dot < 0) throw new HostError("expected Type.Method, got " + target);
+        string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+        var component = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == typeName || c.GetType().FullName == typeName)
+            ?? throw new HostError("no component " + typeName + " on " + objectName);
+        var methods = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Where(m => m.Name == methodName && m.GetParameters().Length <= 1).ToList();
+        var method = methods.FirstOrDefault(m => m.GetParameters().Length == (arg == null ? 0 : 1)) ?? methods.FirstOrDefault()
+            ?? throw new HostError("no method " + methodName + " on " + typeName);
+        var args = method.GetParameters().Select(p => Convert(arg, p.ParameterType)).ToArray();
+        try { method.Invoke(component, args); }
+        catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
+    }
+
+    static object Convert(string arg, Type type)
+    {
+        if (type == typeof(PointerEventData)) return new PointerEventData();
+        if (arg == null) throw new HostError("the method needs an argument of type " + type.Name);
+        if (type == typeof(string)) return arg;
+        if (type == typeof(GameObject)) return Find(arg, false);
+        if (type == typeof(Collision2D)) return new Collision2D(Find(arg, false));
+        if (typeof(Component).IsAssignableFrom(type))
+            return Find(arg, false).GetComponent(type) ?? throw new HostError(arg + " has no " + type.Name);
+        if (type.IsEnum) return Enum.Parse(type, arg);
+        return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>What the screen would show of an object.</summary>
+    public static string Show(GameObject go)
+    {
+        var t = go.transform;
+        var parts = new List<string> { go.name + ":", go.activeInHierarchy ? "active" : "inactive", "pos=" + t.localPosition, "scale=" + t.localScale };
+        if (t is RectTransform rt) parts.Add("anchored=" + rt.anchoredPosition);
+        if (t.localEulerAngles.z != 0) parts.Add("rotZ=" + t.localEulerAngles.z.ToString("0.##"));
+        var sr = go.GetComponent<SpriteRenderer>();
+        if (sr != null) parts.Add($"sprite={sr.sprite?.path ?? "none"} order={sr.sortingOrder} alpha={sr.color.a:0.##}");
+        var image = go.GetComponent<Image>();
+        if (image != null) parts.Add($"image={image.sprite?.path ?? "none"} alpha={image.color.a:0.##}");
+        var raw = go.GetComponent<RawImage>();
+        if (raw != null) parts.Add("texture=" + (raw.texture?.path ?? "none"));
+        var anim = go.GetComponent<Animator>();
+        if (anim != null) parts.Add("anim=" + (anim.state ?? "none"));
+        var text = go.GetComponent<Text>();
+        if (text != null) parts.Add("text=\"" + text.text + "\"");
+        var collider = go.GetComponent<Collider2D>();
+        if (collider != null) parts.Add("collider=" + (collider.enabled ? "on" : "off"));
+        if (t.childCount > 0)
+            parts.Add("children=[" + string.Join(", ", Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).gameObject)
+                .Select(c => c.name + (c.activeSelf ? "" : "(off)"))) + "]");
+        return string.Join(" ", parts);
+    }
+
+    static string ShowStatics(Type type) => "Reg: " + string.Join(" ", type.GetFields(BindingFlags.Static | BindingFlags.Public)
+        .Select(f => f.Name + "=" + (f.GetValue(null) ?? "null")));
+}
