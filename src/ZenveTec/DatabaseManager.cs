@@ -29,16 +29,6 @@ namespace ZenveTec {
             }
         }
 
-        /// <summary>
-        /// Forgets the read config and the queued actions (for a fresh start of the engine)
-        /// </summary>
-        public static void ClearState() {
-            completed = false;
-            onComplete = null;
-            MoreGamesManager.enabledOnServer = false;
-            EasyConfigFile.Clear();
-        }
-
         void Start() {
             StartCoroutine(GetConfig());
         }

@@ -24,9 +24,5 @@ namespace ZenveTec {
             }
         }
 
-        // Back to the defaults (DatabaseManager.ClearState)
-        internal static void Clear() {
-            _instance = null;
-        }
     }
 }
