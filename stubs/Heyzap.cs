@@ -6,10 +6,7 @@ namespace Heyzap
 {
     public static class HeyzapAds
     {
-        internal static bool started;
-        internal static bool autoFetch;
-
-        private static Action<string, string> networkListener;
+        internal static bool started, autoFetch;
 
         /// <summary>Starts the network; flags 0 means auto fetch (an interstitial is ready at once
         /// and again after each show).</summary>
@@ -17,15 +14,11 @@ namespace Heyzap
         {
             started = true;
             autoFetch = flags == 0;
-            if (autoFetch)
-            {
-                HZInterstitialAd.available = true;
-            }
+            HZInterstitialAd.ad.available = autoFetch;
         }
 
         public static void SetNetworkCallbackListener(Action<string, string> listener)
         {
-            networkListener = listener;
         }
 
         public static void ShowMediationTestSuite()
@@ -38,134 +31,96 @@ namespace Heyzap
             Debug.Log("[heyzap] back pressed");
         }
 
-        /// <summary>For tests: not started, no ad available, no listeners.</summary>
+        /// <summary>Not started, no ad available, no listeners (the engine's reset calls it).</summary>
         public static void Reset()
         {
-            started = false;
-            autoFetch = false;
-            networkListener = null;
-            HZInterstitialAd.available = false;
-            HZInterstitialAd.listener = null;
-            HZIncentivizedAd.available = false;
-            HZIncentivizedAd.listener = null;
-            HZDemographics.educationLevel = HZDemographics.EducationLevel.UNKNOWN;
+            started = autoFetch = false;
+            HZInterstitialAd.ad = new Ad("interstitial", true, "show", "hide");
+            HZIncentivizedAd.ad = new Ad("rewarded video", false, "show", "incentivized_result_complete", "hide");
+        }
+    }
+
+    public static class HZDemographics
+    {
+        public enum EducationLevel { UNKNOWN, GRADE_SCHOOL, SOME_HIGH_SCHOOL, HIGH_SCHOOL_DIPLOMA, SOME_COLLEGE }
+
+        public static void SetUserEducationLevel(EducationLevel level)
+        {
+        }
+    }
+
+    /// <summary>One kind of ad: fetched, then shown as a run of states told to its display listener.</summary>
+    internal class Ad
+    {
+        internal bool available;
+        internal Action<string, string> listener;
+        readonly string kind;
+        readonly bool refetchAfterShow;
+        readonly string[] showStates;
+
+        internal Ad(string kind, bool refetchAfterShow, params string[] showStates)
+        {
+            this.kind = kind;
+            this.refetchAfterShow = refetchAfterShow;
+            this.showStates = showStates;
         }
 
-        internal static void Report(Action<string, string> listener, string adState)
+        void Report(string adState)
         {
             if (listener != null)
             {
                 listener(adState, "default");
             }
         }
-    }
 
-    public static class HZDemographics
-    {
-        public enum EducationLevel
+        internal void Fetch()
         {
-            UNKNOWN,
-            GRADE_SCHOOL,
-            SOME_HIGH_SCHOOL,
-            HIGH_SCHOOL_DIPLOMA,
-            SOME_COLLEGE,
-            COLLEGE_DEGREE,
-            POSTGRADUATE_DEGREE
+            available = HeyzapAds.started;
+            Report(available ? "available" : "fetch_failed");
         }
 
-        internal static EducationLevel educationLevel = EducationLevel.UNKNOWN;
-
-        public static void SetUserEducationLevel(EducationLevel level)
+        internal bool IsAvailable()
         {
-            educationLevel = level;
+            return HeyzapAds.started && available;
+        }
+
+        internal void Show()
+        {
+            if (!IsAvailable())
+            {
+                Report("failed");
+                return;
+            }
+            available = false;
+            Debug.Log("[heyzap] show " + kind);
+            foreach (string state in showStates)
+            {
+                Report(state);
+            }
+            if (refetchAfterShow && HeyzapAds.autoFetch)
+            {
+                Fetch();
+            }
         }
     }
 
     public static class HZInterstitialAd
     {
-        internal static bool available;
-        internal static Action<string, string> listener;
+        internal static Ad ad = new Ad("interstitial", true, "show", "hide");
 
-        /// <summary>The listener gets (adState, adTag).</summary>
-        public static void SetDisplayListener(Action<string, string> displayListener)
-        {
-            listener = displayListener;
-        }
-
-        public static void Fetch()
-        {
-            if (!HeyzapAds.started)
-            {
-                HeyzapAds.Report(listener, "fetch_failed");
-                return;
-            }
-            available = true;
-            HeyzapAds.Report(listener, "available");
-        }
-
-        public static bool IsAvailable()
-        {
-            return HeyzapAds.started && available;
-        }
-
-        public static void Show()
-        {
-            if (!IsAvailable())
-            {
-                HeyzapAds.Report(listener, "failed");
-                return;
-            }
-            available = false;
-            Debug.Log("[heyzap] show interstitial");
-            HeyzapAds.Report(listener, "show");
-            HeyzapAds.Report(listener, "hide");
-            if (HeyzapAds.autoFetch && HeyzapAds.started)
-            {
-                available = true;
-                HeyzapAds.Report(listener, "available");
-            }
-        }
+        public static void SetDisplayListener(Action<string, string> displayListener) { ad.listener = displayListener; }
+        public static void Fetch() { ad.Fetch(); }
+        public static bool IsAvailable() { return ad.IsAvailable(); }
+        public static void Show() { ad.Show(); }
     }
 
     public static class HZIncentivizedAd
     {
-        internal static bool available;
-        internal static Action<string, string> listener;
+        internal static Ad ad = new Ad("rewarded video", false, "show", "incentivized_result_complete", "hide");
 
-        /// <summary>The listener gets (adState, adTag).</summary>
-        public static void SetDisplayListener(Action<string, string> displayListener)
-        {
-            listener = displayListener;
-        }
-
-        public static void Fetch()
-        {
-            if (!HeyzapAds.started)
-            {
-                HeyzapAds.Report(listener, "fetch_failed");
-                return;
-            }
-            available = true;
-            HeyzapAds.Report(listener, "available");
-        }
-
-        public static bool IsAvailable()
-        {
-            return HeyzapAds.started && available;
-        }
-
-        public static void Show()
-        {
-            if (!IsAvailable())
-            {
-                HeyzapAds.Report(listener, "failed");
-                return;
-            }
-            available = false;
-            Debug.Log("[heyzap] show rewarded video");
-            HeyzapAds.Report(listener, "show");
-            HeyzapAds.Report(listener, "incentivized_result_complete");
-            HeyzapAds.Report(listener, "hide");
-        }
+        public static void SetDisplayListener(Action<string, string> displayListener) { ad.listener = displayListener; }
+        public static void Fetch() { ad.Fetch(); }
+        public static bool IsAvailable() { return ad.IsAvailable(); }
+        public static void Show() { ad.Show(); }
     }
 }
