@@ -1,0 +1,58 @@
+// The MoreGamesManager prefab: the more-games panel (featured banner, banner list, loading panel,
+// click blocker), the house-ad interstitial, the banner item prefab and the panels' layouts.
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using ZenveTec;
+
+public static partial class Host
+{
+    static partial void RegisterMoreGames()
+    {
+        Prefab("MoreGamesManager", BuildMoreGamesManager);
+        Layout("FeaturedBanner", new Vector2(-300, 0), new Vector2(0, 300));
+        Layout("BannerList", new Vector2(300, 0), new Vector2(0, -300));
+    }
+
+    /// <summary>The layout data OrientationManager loads from Resources for a panel in each orientation.</summary>
+    static void Layout(string panel, Vector2 landscape, Vector2 portrait)
+    {
+        var half = new Vector2(0.5f, 0.5f);
+        foreach (var (orientation, position) in new[] { ("Landscape", landscape), ("Portrait", portrait) })
+            Resources.Register("Data/" + panel + orientation, () => Set(TransformData.Create(), ("anchoredPosition", position),
+                ("sizeDelta", new Vector2(560, 560)), ("anchorMin", half), ("anchorMax", half), ("pivot", half)));
+    }
+
+    static OrientationManager Layout(GameObject panel) =>
+        Set(panel.AddComponent<OrientationManager>(), ("onPortrait", new UnityEvent()), ("onLandscape", new UnityEvent()));
+
+    static GameObject BuildMoreGamesManager()
+    {
+        var root = Ui("MoreGamesManager", null, typeof(CanvasScaler));
+        root.GetComponent<CanvasScaler>().referenceResolution = new Vector2(1280, 720);
+        var container = Ui("Container", root, typeof(Image));
+        var clickBlocker = Ui("ClickBlocker", root, typeof(Image));
+        var loadingPanel = Ui("LoadingPanel", container, typeof(Image));
+        var featured = Ui("FeaturedBanner", container, typeof(RawImage), typeof(FeaturedBanner));
+        featured.GetComponent<FeaturedBanner>().image = featured.GetComponent<RawImage>();
+        var list = Ui("BannerList", container);
+        var listContent = Ui("Content", list);
+
+        var interstitial = Ui("InterstitialBanner", root, typeof(Image), typeof(InterstitialBanner));
+        var image = Ui("Image", interstitial, typeof(RawImage));
+        var loadingIcon = Ui("LoadingIcon", interstitial, typeof(Image), typeof(LoadingIcon));
+        Set(interstitial.GetComponent<InterstitialBanner>(), ("image", image.GetComponent<RawImage>()), ("loadingIcon", loadingIcon));
+
+        var item = Ui("BannerItem", null, typeof(BannerItem));
+        Set(item.GetComponent<BannerItem>(), ("icon", Ui("Icon", item, typeof(RawImage)).GetComponent<RawImage>()),
+            ("title", Ui("Title", item, typeof(Text)).GetComponent<Text>()));
+
+        Set(root.AddComponent<MoreGamesManager>(), ("androidPublisherURL", "https://play.example/store/apps/dev?id=Example"),
+            ("IOSPublisherURL", "https://apps.example/developer/example/id0000000000"),
+            ("orientation", CommonOrientation.Landscape), ("width", 1280f), ("height", 720f), ("clickBlocker", clickBlocker),
+            ("container", container), ("loadingPanel", loadingPanel), ("interstitialBanner", interstitial.GetComponent<InterstitialBanner>()),
+            ("featuredBanner", featured.GetComponent<FeaturedBanner>()), ("normalBannerContainer", listContent.transform),
+            ("bannerItemPrefab", item), ("orientationManagers", new[] { Layout(featured), Layout(list) }));
+        return root;
+    }
+}
