@@ -45,6 +45,7 @@ namespace UnityEngine
             PlayerPrefs.Reload();
             Purchasing.UnityPurchasing.Reset();
             Heyzap.HeyzapAds.Reset();
+            AndroidJavaObject.installedPackages.Clear();
         }
 
         internal static void RequestScene(string name) => pendingScene = name;
