@@ -155,6 +155,7 @@ public static partial class Host
         if (anim != null) parts.Add("anim=" + (anim.state ?? "none"));
         var text = go.GetComponent<Text>();
         if (text != null) parts.Add("text=\"" + text.text + "\"");
+        if (go.GetComponent<Button>() is Button button && !button.interactable) parts.Add("disabled");
         var collider = go.GetComponent<Collider2D>();
         if (collider != null) parts.Add("collider=" + (collider.enabled ? "on" : "off"));
         if (t.childCount > 0)
