@@ -80,6 +80,7 @@ public static partial class Host
         }
         catch (HostError e) { Console.WriteLine("error: " + e.Message); }
         catch (ArgumentOutOfRangeException) { Console.WriteLine("error: missing argument in: " + line); }
+        catch (Exception e) when (e is FormatException || e is ArgumentException) { Console.WriteLine("error: bad argument in: " + line); }
     }
 
     class HostError : Exception { public HostError(string m) : base(m) { } }
