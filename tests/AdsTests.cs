@@ -80,4 +80,37 @@ public class AdsTests : TestBase, IDisposable
         Assert.True(enabled("LoadRewardedVideo") && !enabled("ShowRewardedVideo"));
         Assert.Equal("Close rewarded video with success state? True", Get<Text>("DebugText").text);
     }
+
+    [Fact]
+    public void SecondOrdersInterstitialLoadsTheReceptionWhenClosed()
+    {
+        // SceneCashier.Btn_nextScene switches so on every second finished order.
+        Func<bool> loaded = () => output.ToString().Contains("Resepsionis");
+        NetworkConfig();
+        Host.Start();
+        SceneSwitchR.To("Resepsionis", true);
+        Assert.Contains("[heyzap] show interstitial", output.ToString());
+        Engine.Frame();
+        Assert.True(loaded());
+
+        // No ad network: the house ad shows, and its close loads the reception.
+        Environment.SetEnvironmentVariable("WWW_ROOT", null);
+        Restart();
+        Host.Start();
+        Run("wait 1");
+        output.GetStringBuilder().Clear();
+        SceneSwitchR.To("Resepsionis", true);
+        Engine.Frame();
+        Assert.True(Find("InterstitialBanner").activeSelf && !loaded());
+        Run("call InterstitialBanner InterstitialBanner.Hide");
+        Assert.True(loaded());
+
+        // Ads removed: no ad although the house ad is ready, the reception loads at once.
+        JalmevanAPI.Purchaser.RemoveAdvertisement();
+        output.GetStringBuilder().Clear();
+        SceneSwitchR.To("Resepsionis", true);
+        Engine.Frame();
+        Assert.True(loaded() && JalmevanAPI.MoreGames.interstitialBanner.IsReady);
+        Assert.False(Find("InterstitialBanner").activeSelf);
+    }
 }
