@@ -85,7 +85,7 @@ public class AdsTests : TestBase, IDisposable
     public void SecondOrdersInterstitialLoadsTheReceptionWhenClosed()
     {
         // SceneCashier.Btn_nextScene switches so on every second finished order.
-        Func<bool> loaded = () => output.ToString().Contains("Resepsionis");
+        Func<bool> loaded = () => Engine.CurrentScene == "Resepsionis";
         NetworkConfig();
         Host.Start();
         SceneSwitchR.To("Resepsionis", true);
@@ -98,7 +98,6 @@ public class AdsTests : TestBase, IDisposable
         Restart();
         Host.Start();
         Run("wait 1");
-        output.GetStringBuilder().Clear();
         SceneSwitchR.To("Resepsionis", true);
         Engine.Frame();
         Assert.True(Find("InterstitialBanner").activeSelf && !loaded());
@@ -107,7 +106,7 @@ public class AdsTests : TestBase, IDisposable
 
         // Ads removed: no ad although the house ad is ready, the reception loads at once.
         JalmevanAPI.Purchaser.RemoveAdvertisement();
-        output.GetStringBuilder().Clear();
+        Run("load Home");
         SceneSwitchR.To("Resepsionis", true);
         Engine.Frame();
         Assert.True(loaded() && JalmevanAPI.MoreGames.interstitialBanner.IsReady);
