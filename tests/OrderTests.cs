@@ -1,0 +1,138 @@
+using System.Linq;
+using Lean.Touch;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class OrderTests : TestBase
+{
+    /// <summary>Starts the host and loads the scene with Reg as the reception and pantry leave it.</summary>
+    static void Begin(string scene, bool tutorialDone = false)
+    {
+        Host.Start();
+        Reg.cetakanSelected = Reg.ordercetakan = "love";
+        Reg.coklatSelected = "Vanila";
+        Reg.customerCome = true;
+        Reg.idBaju = "Baju 2";
+        Reg.idRambutDpn = "Rambut depan 5";
+        Reg.idFace = "6 Muka senyum";
+        Reg.firstPlay = tutorialDone;
+        Run("load " + scene);
+    }
+
+    static void Drop(string fruit, bool onChocolate)
+    {
+        Run("mouse -6 3 down", $"call \"buah {fruit}\" ServingTopping.OnMouseDown", "mouse -1 -1");
+        if (onChocolate) Engine.Objects.Last(o => o.name == fruit).GetComponent<DragTopping>().OnCollisionEnter2D(new Collision2D(Find("love")));
+        Run("mouse -1 -1 up");
+    }
+
+    [Fact]
+    public void SprinklesPourOnceThenShowOnTheChocolate()
+    {
+        Begin("SceneSparkle");
+        Run("call SceneManager DressupChocolate.HandleClick \"Sprinkles 3\"", "call SceneManager DressupChocolate.HandleClick \"Sprinkles 5\"");
+        Assert.True(Find("sprinkles tuang").activeSelf);
+        Assert.Equal("Sprinkles 3", Get<Animator>("sprinkles tuang").state);
+        Assert.Equal("Sprinkles 3", Reg.SprinklesSelected);
+
+        Run("call \"sprinkles tuang\" AnimationEvent.OnCompleteAnimation");
+        Assert.Equal("Sprinkles/Sprinkles 3/love", Get<SpriteRenderer>("sprinkle").sprite.path);
+        Assert.False(Find("sprinkles tuang").activeSelf);
+        Assert.False(Find("btn_next").activeSelf);
+        Run("wait 0.6");
+        Assert.True(Find("btn_next").activeSelf);
+        Run("call SceneManager DressupChocolate.Btn_nextScene");
+        Assert.Contains("[scene] Scenefruit", output.ToString());
+    }
+
+    [Fact]
+    public void FruitDroppedOnTheChocolateStaysAndGoesToTheCashier()
+    {
+        Begin("Scenefruit");
+        Drop("stroberi", true);
+        Assert.Equal("ParentTopping", Find("stroberi").transform.parent.name);
+        Assert.Null(Get<DragTopping>("stroberi"));
+        Assert.True(Find("btn_next").activeSelf);
+
+        Drop("ceri", false);
+        Run("wait 0.6");
+        Assert.Null(Find("ceri"));
+
+        Run("call SceneManager Scenefruit.Btn_nextScene", "wait 0.1");
+        Assert.Equal("SceneCashier", Engine.CurrentScene);
+        Assert.Equal("kotak", Find("love").transform.parent.name);
+        Assert.Equal("stroberi", Find("ParentTopping").transform.GetChild(0).name);
+    }
+
+    [Fact]
+    public void CashierPacksAndIsPaidThenTheNextItemUnlocks()
+    {
+        Begin("Scenefruit");
+        Run("call SceneManager Scenefruit.Btn_nextScene", "wait 0.1", "call SceneManager SceneCashier.InputBoxToBag");
+        Assert.True(Get<BoxCollider2D>("kotak").enabled);
+        Assert.Null(Get<LeanSelectable>("tutup kotak"));
+        Run("call SceneManager SceneCashier.BoxIntoBag", "wait 1.2");
+        Assert.Null(Find("kotak"));
+        Assert.True(Get<BoxCollider2D>("tas").enabled);
+        Run("call SceneManager SceneCashier.BagToBuyer", "wait 0.8");
+        Assert.Null(Find("tas"));
+
+        var paid = Enumerable.Range(1, 6).Where(i => Find("coin " + i).transform.localScale.x > 1.29f).ToList();
+        Assert.InRange(paid.Count, 3, 6);
+        Assert.Equal(Enumerable.Range(1, paid.Count), paid);
+        int price = 0;
+        foreach (int i in paid)
+        {
+            Assert.NotEqual("jalan", Get<Animator>("Anim pengunjung").state);
+            price += Get<SpriteRenderer>("coin " + i).sprite.path.EndsWith("emas") ? 10 : 5;
+            Run($"call \"coin {i}\" dragCoin.Drag", $"call \"coin {i}\" dragCoin.Undrag");
+            Assert.Equal(price.ToString(), Get<Text>("harga").text);
+        }
+        Assert.Equal("jalan", Get<Animator>("Anim pengunjung").state);
+        Assert.False(Find("btn_next").activeSelf);
+        Run("wait 6");
+        Assert.Null(Find("Anim pengunjung"));
+        Assert.True(Find("btn_next").activeSelf && Find("congrate").activeSelf);
+
+        Run("call SceneManager SceneCashier.Btn_nextScene");
+        Assert.True(ItemManager.ItemUnlocked(0, 2));
+        Assert.Equal(1, PlayerPrefs.GetInt("FIrstPlay"));
+        Assert.Contains("[scene] Resepsionis", output.ToString());
+    }
+
+    [Fact]
+    public void HintsShowOnlyUntilTheTutorialIsDone()
+    {
+        foreach (bool done in new[] { false, true })
+        {
+            Begin("SceneSparkle", done);
+            Assert.Equal(!done, Find("glow piring 1")?.activeSelf == true);
+            Run("load Scenefruit");
+            Assert.Equal(!done, Find("tangan").activeSelf);
+            Run("call SceneManager Scenefruit.Btn_nextScene", "wait 0.1");
+            Assert.Equal(!done, Find("tanganTaps(Clone)") != null);
+            Restart();
+        }
+    }
+
+    [Fact]
+    public void OnlyUnlockedFruitsOpenAndTheChocolateHoldsNineToppings()
+    {
+        ItemManager.itemList[2][2] = ItemManager.itemList[2][3] = 1;
+        Begin("Scenefruit");
+        Assert.Null(Find("gembok jeruk"));
+        Assert.True(Get<BoxCollider2D>("buah kiwi").enabled);
+        Assert.False(Get<BoxCollider2D>("buah anggur").enabled);
+        Assert.NotNull(Find("gembok anggur"));
+        Assert.Equal("Open", Get<Animator>("anim gembok kiwi").state);
+        Run("call \"anim gembok kiwi\" DestroyGembok.DestroyIt");
+        Assert.Null(Find("gembok kiwi"));
+
+        Drop("kiwi", true);
+        var first = Find("kiwi");
+        for (int i = 0; i < 9; i++) Drop("jeruk", true);
+        Assert.True(first == null);
+        Assert.Equal(9, Find("ParentTopping").transform.childCount);
+    }
+}
