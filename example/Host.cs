@@ -117,10 +117,10 @@ public static partial class Host
         var component = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == typeName || c.GetType().FullName == typeName)
             ?? throw new HostError("no component " + typeName + " on " + objectName);
         var methods = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(m => m.Name == methodName).ToList();
+            .Where(m => m.Name == methodName && m.GetParameters().Length <= 1).ToList();
         var method = methods.FirstOrDefault(m => m.GetParameters().Length == (arg == null ? 0 : 1)) ?? methods.FirstOrDefault()
             ?? throw new HostError("no method " + methodName + " on " + typeName);
-        var args = method.GetParameters().Select((p, i) => i == 0 ? Convert(arg, p.ParameterType) : null).ToArray();
+        var args = method.GetParameters().Select(p => Convert(arg, p.ParameterType)).ToArray();
         try { method.Invoke(component, args); }
         catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
     }
