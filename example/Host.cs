@@ -117,7 +117,7 @@ public static partial class Host
         var component = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == typeName || c.GetType().FullName == typeName)
             ?? throw new HostError("no component " + typeName + " on " + objectName);
         var methods = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(m => m.Name == methodName && m.GetParameters().Length <= 1).ToList();
+            .Where(m => m.Name == methodName).ToList();
         var method = methods.FirstOrDefault(m => m.GetParameters().Length == (arg == null ? 0 : 1)) ?? methods.FirstOrDefault()
             ?? throw new HostError("no method " + methodName + " on " + typeName);
         var args = method.GetParameters().Select(p => Convert(arg, p.ParameterType)).ToArray();
