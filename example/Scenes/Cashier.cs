@@ -11,7 +11,6 @@ public static partial class Host
     {
         Engine.RegisterScene("SceneCashier", BuildCashier);
         Prefab("Prefab/Effect/starsChange", () => Effect("starsChange", 1f));
-        Prefab("Prefab/tanganTaps", () => Sprite("tanganTaps", null, "UI/tangan"));
     }
 
     static void BuildCashier()
