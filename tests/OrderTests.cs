@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Lean.Touch;
 using UnityEngine;
@@ -134,5 +136,26 @@ public class OrderTests : TestBase
         for (int i = 0; i < 9; i++) Drop("jeruk", true);
         Assert.True(first == null);
         Assert.Equal(9, Find("ParentTopping").transform.childCount);
+    }
+
+    [Fact]
+    public void AWholeOrderIsKeptForTheNextStart()
+    {
+        Host.Start();
+        int start = output.ToString().Length;
+        var dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(dir.FullName, "example", "order.txt"))) dir = dir.Parent;
+        Run(File.ReadAllLines(Path.Combine(dir.FullName, "example", "order.txt")));
+        string played = output.ToString().Substring(start);
+        Assert.DoesNotContain("rror", played);
+        Assert.Contains("[anim] mesin kasir: tutup", played);
+        Assert.Contains("[scene] Resepsionis", played.Substring(played.IndexOf("[scene] SceneCashier")));
+
+        Restart();
+        Assert.False(ItemManager.ItemUnlocked(0, 2) || Reg.firstPlay);
+        Host.Start();
+        Assert.True(ItemManager.ItemUnlocked(0, 2) && Reg.firstPlay);
+        Run("call SceneManager SceneHome.GotoStart", "wait 0.1");
+        Assert.Equal("Open", Get<Animator>("anim gembok round").state);
     }
 }
