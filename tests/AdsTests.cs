@@ -82,34 +82,38 @@ public class AdsTests : TestBase, IDisposable
     }
 
     [Fact]
-    public void SecondOrdersInterstitialLoadsTheReceptionWhenClosed()
+    public void EverySecondOrderShowsAnInterstitialBeforeTheReception()
     {
-        // SceneCashier.Btn_nextScene switches so on every second finished order.
-        Func<bool> loaded = () => Engine.CurrentScene == "Resepsionis";
+        Action order = () =>
+        {
+            Reg.cetakanSelected = "love";
+            Run("load Scenefruit", "call SceneManager Scenefruit.Btn_nextScene", "wait 0.1", "call SceneManager SceneCashier.Btn_nextScene");
+        };
         NetworkConfig();
         Host.Start();
-        SceneSwitchR.To("Resepsionis", true);
+        order();
+        Assert.Equal("Resepsionis", Engine.CurrentScene);
+        Assert.DoesNotContain("[heyzap]", output.ToString());
+        order();
         Assert.Contains("[heyzap] show interstitial", output.ToString());
-        Engine.Frame();
-        Assert.True(loaded());
+        Assert.Equal(("Resepsionis", 0), (Engine.CurrentScene, Reg.servingOrder));
 
         // No ad network: the house ad shows, and its close loads the reception.
         Environment.SetEnvironmentVariable("WWW_ROOT", null);
         Restart();
         Host.Start();
-        Run("wait 1");
-        SceneSwitchR.To("Resepsionis", true);
-        Engine.Frame();
-        Assert.True(Find("InterstitialBanner").activeSelf && !loaded());
+        Reg.servingOrder = 1;
+        order();
+        Assert.True(Find("InterstitialBanner").activeSelf);
+        Assert.Equal("SceneCashier", Engine.CurrentScene);
         Run("call InterstitialBanner InterstitialBanner.Hide");
-        Assert.True(loaded());
+        Assert.Equal("Resepsionis", Engine.CurrentScene);
 
         // Ads removed: no ad although the house ad is ready, the reception loads at once.
         JalmevanAPI.Purchaser.RemoveAdvertisement();
-        Run("load Home");
-        SceneSwitchR.To("Resepsionis", true);
-        Engine.Frame();
-        Assert.True(loaded() && JalmevanAPI.MoreGames.interstitialBanner.IsReady);
-        Assert.False(Find("InterstitialBanner").activeSelf);
+        Reg.servingOrder = 1;
+        order();
+        Assert.Equal("Resepsionis", Engine.CurrentScene);
+        Assert.True(JalmevanAPI.MoreGames.interstitialBanner.IsReady && !Find("InterstitialBanner").activeSelf);
     }
 }
