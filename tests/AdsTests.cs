@@ -9,11 +9,11 @@ using ZenveTec;
 public class AdsTests : TestBase, IDisposable
 {
     // The promo server answers only this config.php (the ad network on, more games off).
-    static void NetworkConfig(string extra = "")
+    static void NetworkConfig()
     {
         string root = Path.Combine(Path.GetTempPath(), "promo-www"), api = Path.Combine(root, "www.promo.example", "API");
         Directory.CreateDirectory(api);
-        File.WriteAllText(Path.Combine(api, "config.php"), $"<config><hzReady>1</hzReady><hzPublisherID>pub1</hzPublisherID><moregames>0</moregames>{extra}</config>");
+        File.WriteAllText(Path.Combine(api, "config.php"), "<config><hzReady>1</hzReady><hzPublisherID>pub1</hzPublisherID><moregames>0</moregames></config>");
         Environment.SetEnvironmentVariable("WWW_ROOT", root);
     }
 
