@@ -17,6 +17,6 @@ public static partial class Host
             ("showInterstitialButton", Btn("ShowInterstitial")), ("loadRewardedVideoButton", Btn("LoadRewardedVideo")),
             ("showRewardedVideoButton", Btn("ShowRewardedVideo")), ("debugText", Ui("DebugText", canvas, typeof(Text)).GetComponent<Text>()));
         Btn("ButtonMoreGames");
-        Ui("HouseAds", canvas, typeof(RawImage));
+        Ui("HouseAds", canvas, typeof(RawImage), typeof(AutoSyncMoreGames));
     }
 }
