@@ -9,17 +9,10 @@ public static partial class Host
     static partial void RegisterPantry()
     {
         Engine.RegisterScene("Pantry", BuildPantry);
-        Prefab("Prefab/glitercoklat", () => PantryEffect("glitercoklat", 1f));
-        Prefab("Prefab/SprinkleStar", () => PantryEffect("SprinkleStar", 1.5f));
-        Prefab("Prefab/Effect/Exe", () => PantryEffect("Exe", 1f));
-        Prefab("Prefab/Effect/starsButton", () => PantryEffect("starsButton", 1f));
-    }
-
-    static GameObject PantryEffect(string name, float time)
-    {
-        var go = Sprite(name, null, "Effect/" + name, typeof(EfekBintang));
-        go.GetComponent<EfekBintang>().currentTime = time;
-        return go;
+        Prefab("Prefab/glitercoklat", () => Effect("glitercoklat", 1f));
+        Prefab("Prefab/SprinkleStar", () => Effect("SprinkleStar", 1.5f));
+        Prefab("Prefab/Effect/Exe", () => Effect("Exe", 1f));
+        Prefab("Prefab/Effect/starsButton", () => Effect("starsButton", 1f));
     }
 
     static void BuildPantry()

@@ -11,14 +11,6 @@ public static partial class Host
         Prefab("Prefab/Effect/stars 1", () => Effect("stars 1", 1f));
     }
 
-    /// <summary>An effect prefab that EfekBintang removes after its time.</summary>
-    static GameObject Effect(string name, float time)
-    {
-        var go = Obj(name, null, typeof(ParticleSystem), typeof(EfekBintang));
-        go.GetComponent<EfekBintang>().currentTime = time;
-        return go;
-    }
-
     static readonly Vector2[] plates = { new Vector2(-6.6f, -1.9f), new Vector2(-4.13f, -3.43f), new Vector2(-2.11f, -1.6f),
         new Vector2(0f, -3.3f), new Vector2(2f, -1.6f), new Vector2(4.07f, -3.4f), new Vector2(5.9f, -1.6f) };
 
