@@ -78,9 +78,8 @@ public class ReceptionPantryTests : TestBase
         ItemManager.UnlockItem();
         ItemManager.UnlockItem();
         Run("load Resepsionis");
-        string[] moulds = { "box", "love", "round", "cat", "star" };
-        Assert.Equal(new[] { "Open", "Open", "Open", "Open", null }, moulds.Select(m => Get<Animator>("anim gembok " + m).state));
-        Assert.Equal(new[] { true, true, true, true, false }, moulds.Select(m => Get<Button>(m).enabled));
+        Assert.Equal(new[] { "Open", "Open", "Open", "Open", null }, Host.moulds.Select(m => Get<Animator>("anim gembok " + m).state));
+        Assert.Equal(new[] { true, true, true, true, false }, Host.moulds.Select(m => Get<Button>(m).enabled));
         Assert.Null(Find("gembok round"));
         Run("call \"anim gembok cat\" DestroyGembok.DestroyIt");
         Assert.Null(Find("gembok cat"));

@@ -10,7 +10,7 @@ public static partial class Host
     static partial void RegisterFruit()
     {
         Engine.RegisterScene("Scenefruit", BuildFruit);
-        foreach (var mould in new[] { "box", "love", "round", "cat", "star" })
+        foreach (var mould in moulds)
             Prefab("Prefab/Coklat/" + mould, () => Chocolate(mould));
         foreach (var fruit in fruits)
             Prefab("Prefab/Buah/" + fruit, () => Sprite(fruit, null, null, typeof(DragTopping), typeof(Rigidbody2D), typeof(BoxCollider2D)));

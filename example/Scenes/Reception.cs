@@ -5,6 +5,9 @@ using UnityEngine.UI;
 
 public static partial class Host
 {
+    /// <summary>The moulds in the order of their buttons and item ids.</summary>
+    public static readonly string[] moulds = { "box", "love", "round", "cat", "star" };
+
     static partial void RegisterReception()
     {
         Engine.RegisterScene("Resepsionis", BuildReception);
@@ -24,7 +27,6 @@ public static partial class Host
 
         var canvas = Ui("Canvas Story");
         var select = Ui("select cetakan", canvas);
-        string[] moulds = { "box", "love", "round", "cat", "star" };
         float[] x = { -357, -178, 9, 195, 361 };
         GameObject[] buttons = new GameObject[5], locks = new GameObject[5], anims = new GameObject[5];
         for (int i = 0; i < 5; i++)
