@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -62,10 +61,22 @@ public static partial class Host
                     Call(words[1], words[2], words.Count > 3 ? words[3] : null);
                     Engine.Frame();
                     break;
+                case "tap":
+                    Tap(words[1]);
+                    Engine.Frame();
+                    break;
+                case "press":
+                    Press(words[1]);
+                    Engine.Frame();
+                    break;
+                case "contact":
+                    Contact(words[1], words[2], words.Count > 3 && words[3] == "end");
+                    Engine.Frame();
+                    break;
                 case "mouse":
-                    Input.mousePosition = new Vector3(Num(words[1]), Num(words[2]), 0);
+                    Move(new Vector3(Num(words[1]), Num(words[2]), 0));
                     if (words.Count > 3 && words[3] == "down") Input.Press();
-                    if (words.Count > 3 && words[3] == "up") Input.Release();
+                    if (words.Count > 3 && words[3] == "up") Release();
                     Engine.Frame();
                     break;
                 case "wait":
@@ -80,7 +91,7 @@ public static partial class Host
         }
         catch (HostError e) { Console.WriteLine("error: " + e.Message); }
         catch (ArgumentOutOfRangeException) { Console.WriteLine("error: missing argument in: " + line); }
-        catch (Exception e) when (e is FormatException || e is ArgumentException) { Console.WriteLine("error: bad argument in: " + line); }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException) { Console.WriteLine("error: bad argument in: " + line); }
     }
 
     class HostError : Exception { public HostError(string m) : base(m) { } }
@@ -102,16 +113,29 @@ public static partial class Host
         return words;
     }
 
+    /// <summary>
+    /// The named object: a name, or a path of names down the tree ("popup/English/check"); of
+    /// several the newest active one, or with "#N" the Nth made.
+    /// </summary>
     static GameObject Find(string name, bool activeOnly)
     {
-        var go = activeOnly ? GameObject.Find(name) : Engine.FindAny(name);
-        return go ?? throw new HostError("no " + (activeOnly ? "active " : "") + "object " + name);
+        int hash = name.LastIndexOf('#'), index = 0;
+        string path = hash > 0 && int.TryParse(name.Substring(hash + 1), out index) ? name.Substring(0, hash) : name;
+        var names = path.Split('/');
+        var found = Engine.Objects.Where(o => o.name == path || Named(o.transform, names, names.Length - 1)).ToList();
+        if (index == 0 && found.Any(o => o.activeInHierarchy)) found = found.Where(o => o.activeInHierarchy).ToList();
+        var go = index == 0 ? found.LastOrDefault() : found.ElementAtOrDefault(index - 1);
+        if (go == null || (activeOnly && !go.activeInHierarchy)) throw new HostError("no " + (activeOnly ? "active " : "") + "object " + name);
+        return go;
     }
 
-    /// <summary>A button's or an animation event's call: Type.Method of the component on the named active object.</summary>
+    static bool Named(Transform t, string[] names, int i) => t != null && t.name == names[i] && (i == 0 || Named(t.parent, names, i - 1));
+
+    /// <summary>An animation event: Type.Method of a script on the named active object that has the Animator.</summary>
     static void Call(string objectName, string target, string arg)
     {
         var go = Find(objectName, true);
+        if (go.GetComponent<Animator>() == null) throw new HostError(objectName + " has no Animator, so no animation event reaches it");
         int dot = target.LastIndexOf('.');
         if (dot < 0) throw new HostError("expected Type.Method, got " + target);
         string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
@@ -121,22 +145,12 @@ public static partial class Host
             .Where(m => m.Name == methodName).ToList();
         var method = methods.FirstOrDefault(m => m.GetParameters().Length == (arg == null ? 0 : 1)) ?? methods.FirstOrDefault()
             ?? throw new HostError("no method " + methodName + " on " + typeName);
-        var args = method.GetParameters().Select(p => Convert(arg, p.ParameterType)).ToArray();
-        try { method.Invoke(component, args); }
-        catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
-    }
-
-    static object Convert(string arg, Type type)
-    {
-        if (type == typeof(PointerEventData)) return new PointerEventData();
-        if (arg == null) throw new HostError("the method needs an argument of type " + type.Name);
-        if (type == typeof(string)) return arg;
-        if (type == typeof(GameObject)) return Find(arg, false);
-        if (type == typeof(Collision2D)) return new Collision2D(Find(arg, false));
-        if (typeof(Component).IsAssignableFrom(type))
-            return Find(arg, false).GetComponent(type) ?? throw new HostError(arg + " has no " + type.Name);
-        if (type.IsEnum) return Enum.Parse(type, arg);
-        return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+        var parameters = method.GetParameters();
+        if (parameters.Length > 1 || parameters.Any(p => p.ParameterType != typeof(string) && p.ParameterType != typeof(int) && p.ParameterType != typeof(float)))
+            throw new HostError(methodName + " takes what no animation event passes");
+        if (parameters.Length == 1 && arg == null) throw new HostError("the method needs an argument of type " + parameters[0].ParameterType.Name);
+        var args = parameters.Select(p => System.Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        Safely(() => method.Invoke(component, args));
     }
 
     /// <summary>What the screen would show of an object.</summary>
@@ -156,7 +170,7 @@ public static partial class Host
         if (anim != null) parts.Add("anim=" + (anim.state ?? "none"));
         var text = go.GetComponent<Text>();
         if (text != null) parts.Add("text=\"" + text.text + "\"");
-        if (go.GetComponent<Button>() is Button button && !button.interactable) parts.Add("disabled");
+        if (go.GetComponent<Button>() is Button button && !(button.enabled && button.interactable)) parts.Add("disabled");
         var collider = go.GetComponent<Collider2D>();
         if (collider != null) parts.Add("collider=" + (collider.enabled ? "on" : "off"));
         if (t.childCount > 0)

@@ -68,15 +68,16 @@ public class AdsTests : TestBase, IDisposable
         Assert.False(enabled("ShowInterstitial") || enabled("ShowRewardedVideo"));
         Assert.False(Find("ButtonMoreGames").activeSelf || Find("HouseAds").activeSelf);
 
-        Run("call AdDebug AdDebug.LoadInterstitialAd");
+        Run("tap ShowInterstitial", "tap LoadInterstitial");
         Assert.True(enabled("ShowInterstitial") && !enabled("LoadInterstitial"));
-        Run("call AdDebug AdDebug.ShowInterstitialAd");
+        Assert.Contains("no touch: ShowInterstitial is a button that is off", output.ToString());
+        Run("tap ShowInterstitial");
         Assert.True(enabled("LoadInterstitial") && !enabled("ShowInterstitial"));
         Assert.Contains("[heyzap] show interstitial", output.ToString());
 
-        Run("call AdDebug AdDebug.LoadRewardedVideo");
+        Run("tap LoadRewardedVideo");
         Assert.True(enabled("ShowRewardedVideo") && !enabled("LoadRewardedVideo"));
-        Run("call AdDebug AdDebug.ShowRewardedVideo");
+        Run("tap ShowRewardedVideo");
         Assert.True(enabled("LoadRewardedVideo") && !enabled("ShowRewardedVideo"));
         Assert.Equal("Close rewarded video with success state? True", Get<Text>("DebugText").text);
     }
@@ -87,7 +88,11 @@ public class AdsTests : TestBase, IDisposable
         Action order = () =>
         {
             Reg.cetakanSelected = "love";
-            Run("load Scenefruit", "call SceneManager Scenefruit.Btn_nextScene", "wait 0.1", "call SceneManager SceneCashier.Btn_nextScene");
+            Run("load Scenefruit");
+            Get<Scenefruit>("SceneManager").Btn_nextScene();
+            Run("wait 0.1");
+            Get<SceneCashier>("SceneManager").Btn_nextScene();
+            Engine.Frame();
         };
         NetworkConfig();
         Host.Start();
@@ -106,7 +111,7 @@ public class AdsTests : TestBase, IDisposable
         order();
         Assert.True(Find("InterstitialBanner").activeSelf);
         Assert.Equal("SceneCashier", Engine.CurrentScene);
-        Run("call InterstitialBanner InterstitialBanner.Hide");
+        Run("tap CloseAdButton");
         Assert.Equal("Resepsionis", Engine.CurrentScene);
 
         // Ads removed: no ad although the house ad is ready, the reception loads at once.

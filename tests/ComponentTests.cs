@@ -11,6 +11,7 @@ public class ComponentTests : TestBase
     public void DropAreaKeepsItsOccupantWhenAnotherLeavesAndReportsEnterFirst()
     {
         var area = Obj("area", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DropArea)).GetComponent<DropArea>();
+        area.GetComponent<BoxCollider2D>().isTrigger = true;
         var a = Obj("a", null, typeof(BoxCollider2D));
         var b = Obj("b", null, typeof(BoxCollider2D));
         Engine.Frame();
@@ -19,11 +20,11 @@ public class ComponentTests : TestBase
         area.OnEnter = go => seen.Add((go, area.CurrentGameObject));
         area.OnLeave = left.Add;
 
-        Run("call area DropArea.OnTriggerEnter2D a", "call area DropArea.OnTriggerEnter2D b");
+        Run("contact a area", "contact b area");
         Assert.Equal(new[] { (a, (GameObject)null), (b, a) }, seen);
-        Run("call area DropArea.OnTriggerExit2D a");
+        Run("contact a area end");
         Assert.Same(b, area.CurrentGameObject);
-        Run("call area DropArea.OnTriggerExit2D b");
+        Run("contact b area end");
         Assert.Null(area.CurrentGameObject);
         Assert.Equal(new[] { a, b }, left);
     }
@@ -60,12 +61,13 @@ public class ComponentTests : TestBase
         Set(parent, ("parentFruit", fruit), ("idName", "Topping buah/strawberry"));
         Engine.Frame();
 
-        Run("call ParentTopping ParentTopping.CheckCanMake", "call ParentTopping ParentTopping.InputSticker");
+        parent.CheckCanMake();
+        parent.InputSticker();
         Assert.Equal(1, fruit.transform.childCount);
         var sticker = fruit.transform.GetChild(0).gameObject;
         Assert.Equal("Topping buah/strawberry", sticker.name);
         Assert.Equal("Topping buah/strawberry", sticker.GetComponent<Image>().sprite.path);
-        Run("call ParentTopping ParentTopping.CheckCanMake");
+        parent.CheckCanMake();
         Assert.Equal(2, fruit.transform.childCount);
     }
 
@@ -74,18 +76,19 @@ public class ComponentTests : TestBase
     {
         GameObject Mould(string name, bool back) => Set(Sprite(name, null, null, typeof(BoxCollider2D), typeof(DragCetakan))
             .GetComponent<DragCetakan>(), ("nameGameObject", name), ("backOnDrop", back)).gameObject;
+        void Release(GameObject mould) { mould.GetComponent<DragCetakan>().Unclicked(); Engine.Frame(); }
         var coklat = Mould("coklat", true);
         var tutup = Mould("tutup", false);
         var other = Mould("other", true);
         Engine.Frame();
 
-        Run("call other DragCetakan.Unclicked");
+        Release(other);
         Assert.False(other.GetComponent<BoxCollider2D>().enabled);
         Assert.Equal("", Reg.StepMakeChocolate);
-        Run("call tutup DragCetakan.Unclicked");
+        Release(tutup);
         Assert.Null(tutup.GetComponent<BoxCollider2D>());
         Assert.Equal("", Reg.StepMakeChocolate);
-        Run("call coklat DragCetakan.Unclicked");
+        Release(coklat);
         Assert.Null(coklat.GetComponent<BoxCollider2D>());
         Assert.Equal("Choco Ready", Reg.StepMakeChocolate);
     }
@@ -97,7 +100,8 @@ public class ComponentTests : TestBase
         var hand = Obj("tangan", null, typeof(Tangan));
         Set(hand.GetComponent<Tangan>(), ("PosTarget", new Vector2(2, 0)), ("ScaleGameObject", Vector2.one), ("lowScale", new Vector2(0.5f, 0.5f)));
         Engine.Frame();
-        Run("call tangan Tangan.MoveToTarget", "wait 6.5");
+        hand.GetComponent<Tangan>().MoveToTarget();
+        Run("wait 6.5");
         float z = ring.transform.localEulerAngles.z, x = hand.transform.localPosition.x;
         Assert.InRange(z, -15f, 15f);
         Assert.InRange(x, 0f, 2f);

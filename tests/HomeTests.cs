@@ -30,14 +30,14 @@ public class HomeTests : TestBase
     {
         Host.Start();
         var card = Find("credit").transform;
-        Run("call SceneManager SceneHome.OpenCredit");
+        Run("tap btn_credit");
         Assert.True(Find("panel").activeSelf);
         Assert.True(card.localScale.x < 0.8f);
         Run("wait 0.5");
         Assert.Equal(0.8f, card.localScale.x, 3);
         Assert.Equal(0.8f, card.localScale.y, 3);
 
-        Run("call SceneManager SceneHome.CloseCredit");
+        Run("tap panel");
         Assert.False(Find("panel").activeSelf);
         Run("wait 0.5");
         Assert.Equal(0f, card.localScale.x, 3);
@@ -48,7 +48,7 @@ public class HomeTests : TestBase
     public void PickingALanguageMarksItAndShowsItOnTheButton()
     {
         Host.Start();
-        Run("call LanguageSelector LanguageSelector.OpenPopup", "call LanguageSelector LanguageSelector.SelectLanguage 1");
+        Run("tap btn_language", "tap \"Bahasa Indonesia\"");
         Assert.Equal(Language.BahasaIndonesia, LanguageManager.currentLanguange);
         var popup = Find("popup").transform;
         Assert.False(popup.GetChild(1).GetChild(0).gameObject.activeSelf);
@@ -65,7 +65,7 @@ public class HomeTests : TestBase
     public void BadCommandsPrintOneErrorLineEach()
     {
         Host.Start();
-        Run("call nobody SceneHome.GotoStart", "call SceneManager Foo.Bar", "call SceneManager SceneHome.Nope", "mouse 1 x", "show nobody", "frob");
+        Run("call nobody SceneHome.GotoStart", "call SceneManager SceneHome.GotoStart", "tap nobody", "mouse 1 x", "show nobody", "frob");
         Assert.Equal(6, Regex.Matches(output.ToString(), "^error: ", RegexOptions.Multiline).Count);
     }
 }

@@ -13,7 +13,7 @@ public class MoreGamesTests : TestBase
     public void PanelListsTheBannersAndOpensTheirPages()
     {
         Host.Start();
-        Run("wait 1", "call SceneManager SceneHome.OpenMoreGame", "wait 1");
+        Run("wait 1", "tap btn_moreGame", "wait 1");
         Assert.True(Find("btn_moreGame").activeSelf);
         Assert.True(Find("Container").activeInHierarchy && Find("ClickBlocker").activeSelf);
         Assert.Equal(3, Find("Content").transform.childCount);
@@ -22,11 +22,11 @@ public class MoreGamesTests : TestBase
         Assert.EndsWith("_banner.png", Get<RawImage>("FeaturedBanner").texture.path);
         Assert.Contains("[analytics] show_moregames orientation=Landscape", output.ToString());
 
-        Run("call BannerItem(Clone) BannerItem.OnPointerClick", "call MoreGamesManager(Clone) MoreGamesManager.OpenPublisherPage",
-            "call MoreGamesManager(Clone) MoreGamesManager.Hide", "wait 1");
+        Run("tap \"BannerItem(Clone)#1\"", "tap \"BannerItem(Clone)#3\"", "tap PublisherButton", "tap CloseButton", "wait 1");
         string log = output.ToString();
         Assert.Contains("[url] https://play.example/store/apps/details?id=com.example.game3", log);
         Assert.Contains("track.php?bid=com.example.game3&type=landscape&impression=click", log);
+        Assert.Contains("[url] https://play.example/store/apps/details?id=com.example.game5", log);
         Assert.Contains("[url] https://play.example/store/apps/dev?id=Example", log);
         Assert.False(Find("Container").activeSelf || Find("ClickBlocker").activeSelf);
         Assert.False(Find("InterstitialBanner").activeSelf);
@@ -47,7 +47,7 @@ public class MoreGamesTests : TestBase
         Assert.Equal("http://www.promo.example/img/game2_landscape.png", Get<RawImage>("Image").texture.path);
         Assert.Contains("track.php?bid=com.example.game2&type=landscape&impression=show", output.ToString());
 
-        Run("call InterstitialBanner InterstitialBanner.OpenMarketLink", "call InterstitialBanner InterstitialBanner.Hide");
+        Run("tap Image", "tap CloseAdButton");
         Assert.Contains("[url] https://play.example/store/apps/details?id=com.example.game2", output.ToString());
         Assert.Contains("track.php?bid=com.example.game2&type=landscape&impression=click", output.ToString());
         Assert.False(Find("InterstitialBanner").activeSelf);
@@ -115,7 +115,7 @@ public class MoreGamesTests : TestBase
     public void OrientationManagersApplyAndSaveTheLayoutOfEachOrientation()
     {
         Host.Start();
-        Run("wait 1", "call SceneManager SceneHome.OpenMoreGame", "wait 1");
+        Run("wait 1", "tap btn_moreGame", "wait 1");
         var featured = (RectTransform)Find("FeaturedBanner").transform;
         Assert.Equal(new Vector2(-300, 0), featured.anchoredPosition);
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Lean.Touch;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,8 +25,8 @@ public class OrderTests : TestBase
 
     static void Drop(string fruit, bool onChocolate)
     {
-        Run("mouse -6 3 down", $"call \"buah {fruit}\" ServingTopping.OnMouseDown", "mouse -1 -1");
-        if (onChocolate) Engine.Objects.Last(o => o.name == fruit).GetComponent<DragTopping>().OnCollisionEnter2D(new Collision2D(Find("love")));
+        Run($"press \"buah {fruit}\"", "mouse -1 -1");
+        if (onChocolate) Run($"contact {fruit} love");
         Run("mouse -1 -1 up");
     }
 
@@ -33,7 +34,7 @@ public class OrderTests : TestBase
     public void SprinklesPourOnceThenShowOnTheChocolate()
     {
         Begin("SceneSparkle");
-        Run("call SceneManager DressupChocolate.HandleClick \"Sprinkles 3\"", "call SceneManager DressupChocolate.HandleClick \"Sprinkles 5\"");
+        Run("tap \"Sprinkles 3\"", "tap \"Sprinkles 5\"");
         Assert.True(Find("sprinkles tuang").activeSelf);
         Assert.Equal("Sprinkles 3", Get<Animator>("sprinkles tuang").state);
         Assert.Equal("Sprinkles 3", Reg.SprinklesSelected);
@@ -44,7 +45,7 @@ public class OrderTests : TestBase
         Assert.False(Find("btn_next").activeSelf);
         Run("wait 0.6");
         Assert.True(Find("btn_next").activeSelf);
-        Run("call SceneManager DressupChocolate.Btn_nextScene");
+        Run("tap btn_next");
         Assert.Contains("[scene] Scenefruit", output.ToString());
     }
 
@@ -61,7 +62,7 @@ public class OrderTests : TestBase
         Run("wait 0.6");
         Assert.Null(Find("ceri"));
 
-        Run("call SceneManager Scenefruit.Btn_nextScene", "wait 0.1");
+        Run("tap btn_next", "wait 0.1");
         Assert.Equal("SceneCashier", Engine.CurrentScene);
         Assert.Equal("kotak", Find("love").transform.parent.name);
         Assert.Equal("stroberi", Find("ParentTopping").transform.GetChild(0).name);
@@ -71,13 +72,16 @@ public class OrderTests : TestBase
     public void CashierPacksAndIsPaidThenTheNextItemUnlocks()
     {
         Begin("Scenefruit");
-        Run("call SceneManager Scenefruit.Btn_nextScene", "wait 0.1", "call SceneManager SceneCashier.InputBoxToBag");
+        Drop("stroberi", true);
+        Run("tap btn_next", "wait 0.1", "press tas", "mouse -4.2 0.5 up", "press kotak", "mouse -5.27 -1.78 up");
+        Assert.Equal(2, Regex.Matches(output.ToString(), "no touch: (tas|kotak) has no collider on").Count);
+        Run("press \"tutup kotak\"", "mouse -2.1 -2.92 up");
         Assert.True(Get<BoxCollider2D>("kotak").enabled);
         Assert.Null(Get<LeanSelectable>("tutup kotak"));
-        Run("call SceneManager SceneCashier.BoxIntoBag", "wait 1.2");
+        Run("press kotak", "mouse -5.27 -1.78 up", "wait 1.2");
         Assert.Null(Find("kotak"));
         Assert.True(Get<BoxCollider2D>("tas").enabled);
-        Run("call SceneManager SceneCashier.BagToBuyer", "wait 0.8");
+        Run("press tas", "mouse -4.2 0.5 up", "wait 0.8");
         Assert.Null(Find("tas"));
 
         var paid = Enumerable.Range(1, 6).Where(i => Find("coin " + i).transform.localScale.x > 1.29f).ToList();
@@ -88,7 +92,7 @@ public class OrderTests : TestBase
         {
             Assert.NotEqual("jalan", Get<Animator>("Anim pengunjung").state);
             price += Get<SpriteRenderer>("coin " + i).sprite.path.EndsWith("emas") ? 10 : 5;
-            Run($"call \"coin {i}\" dragCoin.Drag", $"call \"coin {i}\" dragCoin.Undrag");
+            Run($"press \"coin {i}\"", "mouse 4.5 -2.5 up", $"press \"coin {i}\"", "mouse 4.5 -2.5 up");
             Assert.Equal(price.ToString(), Get<Text>("harga").text);
         }
         Assert.Equal("jalan", Get<Animator>("Anim pengunjung").state);
@@ -97,7 +101,7 @@ public class OrderTests : TestBase
         Assert.Null(Find("Anim pengunjung"));
         Assert.True(Find("btn_next").activeSelf && Find("congrate").activeSelf);
 
-        Run("call SceneManager SceneCashier.Btn_nextScene");
+        Run("tap btn_next");
         Assert.True(ItemManager.ItemUnlocked(0, 2));
         Assert.Equal(1, PlayerPrefs.GetInt("FIrstPlay"));
         Assert.Contains("[scene] Resepsionis", output.ToString());
@@ -112,7 +116,9 @@ public class OrderTests : TestBase
             Assert.Equal(!done, Find("glow piring 1")?.activeSelf == true);
             Run("load Scenefruit");
             Assert.Equal(!done, Find("tangan").activeSelf);
-            Run("call SceneManager Scenefruit.Btn_nextScene", "wait 0.1");
+            Drop("stroberi", true);
+            Assert.True(Get<SpriteRenderer>("tangan") == null && Find("tangandrag")?.activeInHierarchy != true);
+            Run("tap btn_next", "wait 0.1");
             Assert.Equal(!done, Find("tanganTaps(Clone)") != null);
             Restart();
         }
@@ -130,6 +136,9 @@ public class OrderTests : TestBase
         Assert.Equal("Open", Get<Animator>("anim gembok kiwi").state);
         Run("call \"anim gembok kiwi\" DestroyGembok.DestroyIt");
         Assert.Null(Find("gembok kiwi"));
+        Run("press \"buah anggur\"", "mouse -1 -1 up");
+        Assert.Contains("no touch: buah anggur has no collider on", output.ToString());
+        Assert.Null(Find("anggur"));
 
         Drop("kiwi", true);
         var first = Find("kiwi");
@@ -155,7 +164,7 @@ public class OrderTests : TestBase
         Assert.False(ItemManager.ItemUnlocked(0, 2) || Reg.firstPlay);
         Host.Start();
         Assert.True(ItemManager.ItemUnlocked(0, 2) && Reg.firstPlay);
-        Run("call SceneManager SceneHome.GotoStart", "wait 0.1");
+        Run("tap btn_start", "wait 0.1");
         Assert.Equal("Open", Get<Animator>("anim gembok round").state);
     }
 }

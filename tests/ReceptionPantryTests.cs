@@ -6,8 +6,10 @@ using Xunit;
 
 public class ReceptionPantryTests : TestBase
 {
-    const string Pick = "call SceneManager SceneResepsionis.HandleClick ", Pour = "call SceneManager ScenePantry.TuangCoklat ",
-        Poured = "call \"anim coklat\" AnimationEvent.OnCompleteAnimation";
+    const string Pick = "tap ", Pour = "tap ", Poured = "call \"anim coklat\" AnimationEvent.OnCompleteAnimation",
+        ToFridge = "press cetakan|mouse -3.9 1.5 up", ToPlate = "press cetakan|mouse 3.55 -1.85 up";
+
+    static void Run(params string[] lines) => TestBase.Run(string.Join("|", lines).Split('|'));
 
     public ReceptionPantryTests() => Host.Start();
 
@@ -27,6 +29,10 @@ public class ReceptionPantryTests : TestBase
         Assert.Equal("kumpulan coklat/" + Reg.orderCoklat + "/" + Reg.ordercetakan, Get<SpriteRenderer>("coklat").sprite.path);
         string order = Reg.ordercetakan, look = Look();
         Assert.Contains("dress/" + Reg.idBaju, look);
+        Run(Pick + "cat");
+        Assert.Contains("no touch: cat is a button that is off", output.ToString());
+        Assert.Contains("disabled", Host.Show(Find("cat")));
+        Assert.Null(Reg.cetakanSelected);
         Run(Pick + order, Pick + (order == "box" ? "love" : "box"));
         Assert.Equal("seneng", Get<Animator>("Anim pengunjung").state);
         Assert.Equal(order, Reg.cetakanSelected);
@@ -46,29 +52,31 @@ public class ReceptionPantryTests : TestBase
     public void PantryPoursFreezesAndPlatesTheChocolate()
     {
         Reg.cetakanSelected = "love";
-        Run("load Pantry", Pour + "vanila", Poured, "wait 1.6");
-        Assert.Equal("Vanila", Reg.coklatSelected);
-        Assert.Equal("kumpulan coklat/Vanila/love", Get<SpriteRenderer>("coklat cetak").sprite.path);
+        Run("load Pantry", ToFridge, "tap btn_next");
+        Assert.Equal(new Vector3(1.5f, -1f), Find("cetakan").transform.localPosition);
+        Assert.Equal(2, Regex.Matches(output.ToString(), "no touch: (cetakan has no collider on|btn_next is not shown)").Count);
+        Run(Pour + "starwberry", Poured, "wait 1.6");
+        Assert.Equal("Strawberry", Reg.coklatSelected);
+        Assert.Equal("kumpulan coklat/Strawberry/love", Get<SpriteRenderer>("coklat cetak").sprite.path);
         Assert.Equal("kulkas buka", Get<Animator>("kulkas").state);
         Run(Pour + "coklat", Poured, "wait 1.6");
         Assert.Equal("kumpulan coklat/Coklat/love", Get<SpriteRenderer>("coklat cetak").sprite.path);
         Assert.Single(Regex.Matches(output.ToString(), "kulkas: kulkas buka"));
 
-        Run("call cetakan DraggedObject.Drag", "call cetakan DraggedObject.Unclicked", "wait 0.3", "call cetakan Cetakan.CheckCoklat",
-            "call SceneManager ScenePantry.TutupKulkas", "wait 1.6");
+        Run(ToFridge, "wait 0.3", "tap kulkas", "wait 1.6");
         Assert.Equal("kulkas nutup", Get<Animator>("kulkas").state);
         Assert.True(Find("jamWeker").activeSelf);
-        Run("call jam Jam.SoundAlram", "call jam Jam.TurnOffAlram", "wait 1.1");
+        Run("call jam Jam.SoundAlram", "tap jam", "wait 1.1");
         Assert.Contains("[sound stop] Alarm2", output.ToString());
         Assert.True(Reg.coklatSudahBeku);
         Assert.False(Find("jamWeker").activeSelf);
 
-        Run("call SceneManager ScenePantry.BukaKulkas", "wait 0.3", "call cetakan DraggedObject.Drag", "call cetakan DraggedObject.Unclicked", "wait 0.3");
+        Run("tap \"tutup kulkas\"", "wait 0.3", ToPlate, "wait 0.3");
         Assert.Equal("kulkas buka", Get<Animator>("kulkas").state);
         Assert.Equal(new Vector3(3.55f, -1.85f), Find("cetakan").transform.localPosition);
         Assert.Null(Get<BoxCollider2D>("cetakan"));
         Assert.NotNull(Find("starsButton(Clone)"));
-        Run("call SceneManager ScenePantry.Btn_nextStep");
+        Run("tap btn_next");
         Assert.Contains("SceneSparkle", output.ToString());
     }
 
@@ -95,12 +103,15 @@ public class ReceptionPantryTests : TestBase
     public void PoursAndTheFridgeKeepTheirOrder()
     {
         Reg.cetakanSelected = "box";
-        Run("load Pantry", Pour + "marble", Pour + "Matcha");
-        Assert.Equal("Marble", Reg.coklatSelected);
-        Run(Poured, "wait 1.6", "call cetakan Cetakan.CheckCoklat", Pour + "Matcha");
-        Assert.Equal("Marble", Reg.coklatSelected);
+        Run("load Pantry", Pour + "Matcha");
+        Assert.Contains("no touch: Matcha has no collider on", output.ToString());
+        Assert.Null(Reg.coklatSelected);
+        Run(Pour + "starwberry", Pour + "coklat");
+        Assert.Equal("Strawberry", Reg.coklatSelected);
+        Run(Poured, "wait 1.6", ToFridge, Pour + "coklat");
+        Assert.Equal("Strawberry", Reg.coklatSelected);
 
-        Run("call SceneManager ScenePantry.TutupKulkas", "wait 1.6", "call SceneManager ScenePantry.BukaKulkas");
+        Run("tap kulkas", "wait 1.6", "tap \"tutup kulkas\"");
         Assert.Equal("kulkas nutup", Get<Animator>("kulkas").state);
         Assert.False(Find("btn_next").activeSelf);
         Assert.Null(Find("Exe(Clone)"));
@@ -113,7 +124,7 @@ public class ReceptionPantryTests : TestBase
         Run("load Resepsionis", "wait 3.6");
         Assert.Equal("box Coklat", Reg.ordercetakan + " " + Reg.orderCoklat);
         Assert.True(Find("tanganTaps").activeSelf);
-        Run(Pick + "box");
+        Run(Pick + "love");
         Assert.False(Find("tanganTaps").activeSelf);
     }
 }

@@ -13,9 +13,13 @@ public static partial class Host
         MainCamera();
         var canvas = Ui("Canvas");
         Button Btn(string name) => Ui(name, canvas, typeof(Image), typeof(Button)).GetComponent<Button>();
-        Set(Obj("AdDebug").AddComponent<AdDebug>(), ("loadInterstitialButton", Btn("LoadInterstitial")),
+        var debug = Set(Obj("AdDebug").AddComponent<AdDebug>(), ("loadInterstitialButton", Btn("LoadInterstitial")),
             ("showInterstitialButton", Btn("ShowInterstitial")), ("loadRewardedVideoButton", Btn("LoadRewardedVideo")),
             ("showRewardedVideoButton", Btn("ShowRewardedVideo")), ("debugText", Ui("DebugText", canvas, typeof(Text)).GetComponent<Text>()));
+        debug.loadInterstitialButton.onClick.AddListener(debug.LoadInterstitialAd);
+        debug.showInterstitialButton.onClick.AddListener(debug.ShowInterstitialAd);
+        debug.loadRewardedVideoButton.onClick.AddListener(debug.LoadRewardedVideo);
+        debug.showRewardedVideoButton.onClick.AddListener(debug.ShowRewardedVideo);
         Btn("ButtonMoreGames");
         Ui("HouseAds", canvas, typeof(RawImage), typeof(AutoSyncMoreGames));
     }

@@ -3,6 +3,7 @@
 // reward panels; the star effect.
 using Lean.Touch;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Host
@@ -26,7 +27,7 @@ public static partial class Host
         bag.transform.localPosition = new Vector3(-5.27f, -1.78f, 0);
         bag.GetComponent<BoxCollider2D>().enabled = bag.GetComponent<LeanTranslateSmooth>().enabled = false;
         var bagIn = Sprite("tas dalam", bag, "Cashier/tas dalam");
-        var till = Sprite("mesin kasir", null, "Cashier/mesin kasir", typeof(Animator));
+        var till = Sprite("mesin kasir", null, "Cashier/mesin kasir", typeof(Animator), typeof(AnimationEvent));
         till.transform.localPosition = new Vector3(4.5f, -2.5f, 0);
         var canvas = Ui("Canvas");
         var next = Button("btn_next", canvas);
@@ -46,7 +47,7 @@ public static partial class Host
             held[i] = new Vector2(-3.5f + 0.6f * i, -0.8f);
         }
         var congrate = Ui("congrate", canvas);
-        var panels = Ui("panels", congrate, typeof(Image));
+        var panels = Ui("panels", congrate, typeof(Image), typeof(Button));
         var background = Ui("backgroundUI", congrate, typeof(Image));
         congrate.SetActive(false);
         var rain = Obj("rainingStar", null, typeof(ParticleSystem));
@@ -56,5 +57,13 @@ public static partial class Host
             ("btn_next", next), ("harga", price), ("coinCustomer", coins), ("PosCoin", held), ("congrate", congrate), ("rainingStar", rain));
         cashier.panels = panels;
         cashier.backgroundUI = background;
+        OnClick(next, cashier.Btn_nextScene);
+        OnClick(panels, cashier.CloseUIReward);
+        OnTouch(lid, up: () => { cashier.InputBoxToBag(); cashier.StepPackingCoklat(1); }, lean: true);
+        OnTouch(box, up: () => { cashier.BoxIntoBag(); cashier.StepPackingCoklat(2); }, lean: true);
+        OnTouch(bag, up: () => { cashier.BagToBuyer(); cashier.StepPackingCoklat(3); }, lean: true);
+        foreach (var coin in coins) OnTouch(coin, down: coin.GetComponent<dragCoin>().Drag, up: coin.GetComponent<dragCoin>().Undrag, lean: true);
+        Set(till.GetComponent<AnimationEvent>(), ("onStart", new UnityEvent()), ("onComplete", new UnityEvent()))
+            .onComplete.AddListener(() => cashier.StepPackingCoklat(4));
     }
 }

@@ -46,14 +46,14 @@ public static partial class Host
             anim[i] = Obj("anim gembok " + fruits[i], gembok[i], typeof(Animator), typeof(DestroyGembok));
             anim[i].GetComponent<DestroyGembok>().gembok = gembok[i];
         }
-        var tangan = Sprite("tangan", null, "UI/tangan", typeof(Tangan));
+        var tangan = Obj("tangan", null, typeof(Tangan));
         tangan.transform.localPosition = buah[0].transform.localPosition;
         Sprite("tangandrag", tangan, "UI/tangandrag");
         Set(tangan.GetComponent<Tangan>(), ("PosGameObject", buah[0].transform.localPosition), ("PosTarget", new Vector2(0, -1.5f)),
             ("ScaleGameObject", Vector2.one), ("lowScale", new Vector2(0.8f, 0.8f)));
         tangan.SetActive(false);
         var manager = Obj("SceneManager", null, typeof(CheckUnlockFruit));
-        Set(manager.AddComponent<Scenefruit>(), ("btn_next", next), ("tangan", tangan));
+        OnClick(next, Set(manager.AddComponent<Scenefruit>(), ("btn_next", next), ("tangan", tangan)).Btn_nextScene);
         Set(manager.GetComponent<CheckUnlockFruit>(), ("buah", buah), ("gembok", gembok), ("animGembok", anim));
     }
 }

@@ -1,5 +1,6 @@
 // The Home scene: the menu (start, credits, more games), the language selector, the store
-// (Purchaser and the remove-ads button), the ad set-up with the publisher config, the click effect.
+// (Purchaser, the remove-ads and restore buttons), the ad set-up with the publisher config, the
+// click effect.
 using UnityEngine;
 using ZenveTec;
 
@@ -14,12 +15,16 @@ public static partial class Host
         var btnStart = Button("btn_start", canvas);
         var btnCredit = Button("btn_credit", canvas);
         var btnMoreGame = Button("btn_moreGame", canvas, typeof(MoreGamesButton));
-        var panel = Ui("panel", canvas, typeof(UnityEngine.UI.Image));
+        var panel = Ui("panel", canvas, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
         var credit = Ui("credit", panel, typeof(UnityEngine.UI.Image));
         credit.transform.localScale = Vector3.zero;
         panel.SetActive(false);
-        Set(Obj("SceneManager").AddComponent<SceneHome>(), ("btn_start", btnStart), ("btn_credit", btnCredit),
+        var home = Set(Obj("SceneManager").AddComponent<SceneHome>(), ("btn_start", btnStart), ("btn_credit", btnCredit),
             ("btn_moreGame", btnMoreGame), ("panel", panel), ("credit", credit));
+        OnClick(btnStart, home.GotoStart);
+        OnClick(btnCredit, home.OpenCredit);
+        OnClick(btnMoreGame, home.OpenMoreGame);
+        OnClick(panel, home.CloseCredit);
 
         var languageButton = Button("btn_language", canvas);
         Ui("English", languageButton);
@@ -27,12 +32,18 @@ public static partial class Host
         var popUpPanel = Ui("popup panel", canvas);
         var popUp = Ui("popup", popUpPanel);
         Ui("title", popUp, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = "Language";
-        Ui("check", Button("English", popUp));
-        Ui("check", Button("Bahasa Indonesia", popUp));
+        var english = Button("English", popUp);
+        Ui("check", english);
+        var bahasa = Button("Bahasa Indonesia", popUp);
+        Ui("check", bahasa);
         popUpPanel.SetActive(false);
-        Set(Obj("LanguageSelector").AddComponent<LanguageSelector>(), ("languageButton", languageButton), ("popUpPanel", popUpPanel), ("popUp", popUp));
+        var selector = Set(Obj("LanguageSelector").AddComponent<LanguageSelector>(), ("languageButton", languageButton), ("popUpPanel", popUpPanel), ("popUp", popUp));
+        OnClick(languageButton, selector.OpenPopup);
+        OnClick(english, () => selector.SelectLanguage(0));
+        OnClick(bahasa, () => selector.SelectLanguage(1));
 
         Obj("Purchaser", null, typeof(Purchaser));
+        OnClick(Button("btn_restore", canvas), () => Purchaser.instance.RestorePurchases());
         Set(Button("btn_removeAds", canvas, typeof(PurchaserButton)).GetComponent<PurchaserButton>(),
             ("androidProductName", "removeads"), ("iOSProductName", "removeads"));
         Set(GameObject.Find("btn_removeAds").AddComponent<RemoveAd>(), ("removeAdsID", "removeads"));

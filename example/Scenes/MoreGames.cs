@@ -37,10 +37,15 @@ public static partial class Host
         featured.GetComponent<FeaturedBanner>().image = featured.GetComponent<RawImage>();
         var list = Ui("BannerList", container);
         var listContent = Ui("Content", list);
+        OnClick(Ui("CloseButton", container, typeof(Image), typeof(Button)), () => MoreGamesManager.Instance.Hide());
+        OnClick(Ui("PublisherButton", container, typeof(Image), typeof(Button)), () => MoreGamesManager.Instance.OpenPublisherPage());
 
         var interstitial = Ui("InterstitialBanner", root, typeof(Image), typeof(InterstitialBanner));
-        var image = Ui("Image", interstitial, typeof(RawImage));
+        var image = Ui("Image", interstitial, typeof(RawImage), typeof(Button));
         var loadingIcon = Ui("LoadingIcon", interstitial, typeof(Image), typeof(LoadingIcon));
+        // The prefab's buttons reach the copy that is kept: the one MoreGamesManager.Instance holds.
+        OnClick(image, () => MoreGamesManager.Instance.interstitialBanner.OpenMarketLink());
+        OnClick(Ui("CloseAdButton", interstitial, typeof(Image), typeof(Button)), () => MoreGamesManager.Instance.interstitialBanner.Hide());
         Set(interstitial.GetComponent<InterstitialBanner>(), ("image", image.GetComponent<RawImage>()), ("loadingIcon", loadingIcon));
 
         var item = Ui("BannerItem", null, typeof(BannerItem));

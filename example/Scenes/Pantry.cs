@@ -19,10 +19,11 @@ public static partial class Host
     {
         MainCamera();
         Customer("idle", new Vector3(6f, -1.54f, 0));
-        var fridge = Sprite("kulkas", null, "Pantry/kulkas", typeof(Animator));
+        var fridge = Sprite("kulkas", null, "Pantry/kulkas", typeof(Animator), typeof(BoxCollider2D));
         fridge.transform.localPosition = new Vector3(-3.9f, 1.5f, 0);
         var door = Sprite("tutup kulkas", fridge, "Pantry/tutup kulkas", typeof(BoxCollider2D));
         door.GetComponent<SpriteRenderer>().sortingOrder = 2;
+        door.GetComponent<BoxCollider2D>().enabled = false;
 
         var mould = Sprite("cetakan", null, null, typeof(BoxCollider2D), typeof(DraggedObject), typeof(Cetakan));
         mould.transform.localPosition = new Vector3(1.5f, -1f, 0);
@@ -61,7 +62,7 @@ public static partial class Host
         var alarm = Ui("jamWeker", canvas);
         var panel = Ui("panel", alarm, typeof(Image));
         panel.GetComponent<Image>().color = new Color(1, 1, 1, 0);
-        var clock = Ui("jam", alarm, typeof(Image), typeof(Jam), typeof(RotateUi));
+        var clock = Ui("jam", alarm, typeof(Image), typeof(Button), typeof(Animator), typeof(Jam), typeof(RotateUi));
         Set(clock.GetComponent<RotateUi>(), ("objectToRotate", clock));
         alarm.SetActive(false);
 
@@ -74,6 +75,17 @@ public static partial class Host
         jam.parentJam = alarm;
         jam.jam = clock;
         jam.panels = panel;
+        for (int i = 0; i < 5; i++)
+        {
+            string id = ids[i];
+            OnTouch(bowls[i], click: () => scene.TuangCoklat(id));
+        }
+        OnTouch(mould, down: () => { drag.Drag(); cetakan.CheckPanah(true); },
+            up: () => { drag.Unclicked(); cetakan.CheckCoklat(); cetakan.CheckPanah(false); });
+        OnTouch(fridge, click: scene.TutupKulkas);
+        OnTouch(door, click: scene.BukaKulkas);
+        OnClick(clock, jam.TurnOffAlram);
+        OnClick(next, scene.Btn_nextStep);
         var events = pour.GetComponent<AnimationEvent>();
         events.onStart = new UnityEvent();
         events.onComplete = new UnityEvent();

@@ -47,6 +47,7 @@ public static partial class Host
 
         var manager = Obj("SceneManager", null, typeof(SceneResepsionis), typeof(CheckUnlock));
         var scene = manager.GetComponent<SceneResepsionis>();
+        foreach (var mould in buttons) OnClick(mould, () => scene.HandleClick(mould.name, null));
         var check = Set(manager.GetComponent<CheckUnlock>(), ("sceneResepsionis", scene));
         check.cetakan = buttons;
         check.gembok = locks;

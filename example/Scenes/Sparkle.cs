@@ -37,6 +37,13 @@ public static partial class Host
             ("sprinklesTuang", tuang), ("animSprinkles", tuang.GetComponent<Animator>()), ("sprinkle", sprinkle),
             ("coklat", coklat.GetComponent<SpriteRenderer>()), ("imageSprikle", sprinkle.GetComponent<SpriteRenderer>()),
             ("btn_next", next), ("glitterCoklat", glitter), ("glowPiring", glows));
+        foreach (var plate in glows)
+        {
+            string id = "Sprinkles " + plate.name.Substring("glow piring ".Length);
+            OnTouch(Sprite(id, null, "Sprinkles/" + id, typeof(BoxCollider2D)), click: () => dressup.HandleClick(id, null))
+                .transform.localPosition = plate.transform.localPosition;
+        }
+        OnClick(next, dressup.Btn_nextScene);
         var poured = new UnityEvent();
         poured.AddListener(dressup.SparnkleUdahTuang);
         Set(tuang.GetComponent<AnimationEvent>(), ("onStart", new UnityEvent()), ("onComplete", poured));

@@ -116,6 +116,7 @@ namespace UnityEngine
         public class Button : Behaviour
         {
             public bool interactable = true;
+            public Events.UnityEvent onClick = new Events.UnityEvent();
         }
 
         public class CanvasScaler : Behaviour

@@ -1,0 +1,128 @@
+// The engine's input, as the host plays it: a touch lands only where a player's finger could land
+// in Unity, and sends what the engine sends; a physics contact between two colliders; what a
+// scene file wires to a world object's touches.
+using System;
+using System.Linq;
+using System.Reflection;
+using Lean.Touch;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>What a scene file wires to a world object's touches (an EventTrigger; with lean, Lean Touch's drag).</summary>
+public class TouchEvents : MonoBehaviour
+{
+    public Action click, down, up;
+    public bool lean;
+}
+
+public static partial class Host
+{
+    static GameObject pressed;
+
+    /// <summary>Wires a UI button's click, as the scene file does.</summary>
+    public static GameObject OnClick(GameObject button, Action call)
+    {
+        button.GetComponent<Button>().onClick.AddListener(call);
+        return button;
+    }
+
+    /// <summary>Wires a world object's tap, press and release; a lean object is dragged by Lean Touch.</summary>
+    public static GameObject OnTouch(GameObject go, Action click = null, Action down = null, Action up = null, bool lean = false)
+    {
+        Set(go.AddComponent<TouchEvents>(), ("click", click), ("down", down), ("up", up), ("lean", lean));
+        return go;
+    }
+
+    /// <summary>Why a finger can't land on the object, or null when it can.</summary>
+    static string CantTouch(GameObject go)
+    {
+        if (!go.activeInHierarchy) return "is not shown";
+        if (go.transform is RectTransform)
+            return go.GetComponent<Button>() is Button b && !(b.enabled && b.interactable) ? "is a button that is off" : null;
+        if (!(go.GetComponent<Collider2D>() is Collider2D c && c.enabled)) return "has no collider on";
+        if (go.transform.lossyScale.x == 0 || go.transform.lossyScale.y == 0) return "has no size";
+        if (go.GetComponent<TouchEvents>() is TouchEvents e && e.lean && !(go.GetComponent<LeanTranslateSmooth>() is LeanTranslateSmooth d && d.enabled))
+            return "can't be dragged";
+        return null;
+    }
+
+    /// <summary>A finger down on the object; it stays down until the pointer's release.</summary>
+    static bool Press(string name)
+    {
+        var go = Find(name, false);
+        string why = CantTouch(go);
+        if (why != null) { Console.WriteLine("no touch: " + name + " " + why); return false; }
+        if (pressed != null) Release();
+        pressed = go;
+        Input.mousePosition = go.transform.position;
+        Input.Press();
+        if (go.GetComponent<Collider2D>() != null) Send(go, "OnMouseDown");
+        Safely(go.GetComponent<TouchEvents>()?.down);
+        return true;
+    }
+
+    /// <summary>The pointer moves; a lean object held by the finger moves with it.</summary>
+    static void Move(Vector3 position)
+    {
+        Input.mousePosition = position;
+        if (pressed != null && pressed.GetComponent<TouchEvents>() is TouchEvents e && e.lean && pressed.GetComponent<LeanTranslateSmooth>() != null)
+            pressed.transform.position = position;
+    }
+
+    /// <summary>The finger lifts: the held object gets the release, and the click when it is still there.</summary>
+    static void Release(bool click = false)
+    {
+        var go = pressed;
+        pressed = null;
+        Input.Release();
+        if (go == null) return;
+        if (go.GetComponent<Collider2D>() != null) Send(go, "OnMouseUp");
+        Safely(go.GetComponent<TouchEvents>()?.up);
+        if (!click || go == null || CantTouch(go) != null) return;
+        Safely(go.GetComponent<Button>() is Button b ? b.onClick.Invoke : (Action)null);
+        foreach (var handler in go.GetComponents<IPointerClickHandler>()) Safely(() => handler.OnPointerClick(new PointerEventData()));
+        Safely(go.GetComponent<TouchEvents>()?.click);
+    }
+
+    static void Tap(string name)
+    {
+        if (!Press(name)) return;
+        Engine.Frame();
+        Release(true);
+    }
+
+    /// <summary>Two colliders touch (or, with end, part): each side's scripts get the physics message.</summary>
+    static void Contact(string first, string second, bool end)
+    {
+        GameObject a = Find(first, true), b = Find(second, true);
+        if (!(a.GetComponent<Collider2D>() is Collider2D ca && ca.enabled && b.GetComponent<Collider2D>() is Collider2D cb && cb.enabled))
+        {
+            Console.WriteLine("no contact: " + first + " and " + second + " need a collider on each");
+            return;
+        }
+        bool trigger = ca.isTrigger || cb.isTrigger;
+        string message = (trigger ? "OnTrigger" : "OnCollision") + (end ? "Exit2D" : "Enter2D");
+        Send(a, message, trigger ? (object)cb : new Collision2D(b));
+        Send(b, message, trigger ? (object)ca : new Collision2D(a));
+    }
+
+    /// <summary>The engine's message to every script on the object that has a method of that name.</summary>
+    static void Send(GameObject go, string message, object arg = null)
+    {
+        foreach (var script in go.GetComponents<MonoBehaviour>())
+        {
+            var method = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(m => m.Name == message && m.GetParameters().Length == (arg == null ? 0 : 1));
+            if (method != null) Safely(() => method.Invoke(script, arg == null ? null : new[] { arg }));
+        }
+    }
+
+    /// <summary>Runs a script's handler; what it throws is logged, as the engine does.</summary>
+    static void Safely(Action call)
+    {
+        try { call?.Invoke(); }
+        catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
+        catch (Exception e) when (!(e is HostError)) { Debug.LogError(e); }
+    }
+}
