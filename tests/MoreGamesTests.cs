@@ -30,6 +30,11 @@ public class MoreGamesTests : TestBase
         Assert.Contains("[url] https://play.example/store/apps/dev?id=Example", log);
         Assert.False(Find("Container").activeSelf || Find("ClickBlocker").activeSelf);
         Assert.False(Find("InterstitialBanner").activeSelf);
+
+        // The closed panel's banners take no tap.
+        Run("tap \"BannerItem(Clone)#2\"");
+        Assert.Contains("no touch: BannerItem(Clone)#2 is not shown", output.ToString());
+        Assert.DoesNotContain("com.example.game4", output.ToString());
     }
 
     [Fact]
