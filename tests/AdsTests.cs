@@ -8,12 +8,13 @@ using ZenveTec;
 
 public class AdsTests : TestBase, IDisposable
 {
-    // The promo server answers only this config.php (the ad network on, more games off).
+    // The promo server answers only this config.php (the ad network on, more games off, its own publisher page).
     static void NetworkConfig()
     {
         string root = Path.Combine(Path.GetTempPath(), "promo-www"), api = Path.Combine(root, "www.promo.example", "API");
         Directory.CreateDirectory(api);
-        File.WriteAllText(Path.Combine(api, "config.php"), "<config><hzReady>1</hzReady><hzPublisherID>pub1</hzPublisherID><moregames>0</moregames></config>");
+        File.WriteAllText(Path.Combine(api, "config.php"), "<config><hzReady>1</hzReady><hzPublisherID>pub1</hzPublisherID><moregames>0</moregames>" +
+            "<androidPublisherURL>https://play.example/store/apps/dev?id=FromConfig42</androidPublisherURL></config>");
         Environment.SetEnvironmentVariable("WWW_ROOT", root);
     }
 
@@ -35,6 +36,8 @@ public class AdsTests : TestBase, IDisposable
         Assert.Equal("pub1", EasyConfigFile.Instance.hzPublisherID);
         Assert.Equal("com.example.chocolateshop", EasyConfigFile.Instance.bundleIdAndroid);
         Assert.False(MoreGamesManager.enabledOnServer || Find("btn_moreGame").activeSelf);
+        Run("wait 0.1");
+        Assert.Equal("https://play.example/store/apps/dev?id=FromConfig42", JalmevanAPI.MoreGames.androidPublisherURL);
     }
 
     [Fact]

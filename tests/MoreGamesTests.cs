@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,8 +13,18 @@ public class MoreGamesTests : TestBase
     [Fact]
     public void PanelListsTheBannersAndOpensTheirPages()
     {
+        // The panel opens while the banner data is still missing; it shows once a retry brings it.
+        string root = Path.Combine(Path.GetTempPath(), "promo-config-only"), api = Path.Combine(root, "www.promo.example", "API");
+        Directory.CreateDirectory(api);
+        File.WriteAllText(Path.Combine(api, "config.php"), "<config><moregames>1</moregames></config>");
+        Environment.SetEnvironmentVariable("WWW_ROOT", root);
         Host.Start();
         Run("wait 1", "tap btn_moreGame", "wait 1");
+        Assert.True(Find("LoadingPanel").activeSelf);
+        Environment.SetEnvironmentVariable("WWW_ROOT", null);
+        Run("wait 5");
+        Assert.False(Find("LoadingPanel").activeSelf);
+        Assert.True(Find("FeaturedBanner").activeSelf && Find("BannerList").activeSelf);
         Assert.True(Find("btn_moreGame").activeSelf);
         Assert.True(Find("Container").activeInHierarchy && Find("ClickBlocker").activeSelf);
         Assert.Equal(3, Find("Content").transform.childCount);

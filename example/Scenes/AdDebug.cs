@@ -20,7 +20,7 @@ public static partial class Host
         debug.showInterstitialButton.onClick.AddListener(debug.ShowInterstitialAd);
         debug.loadRewardedVideoButton.onClick.AddListener(debug.LoadRewardedVideo);
         debug.showRewardedVideoButton.onClick.AddListener(debug.ShowRewardedVideo);
-        Btn("ButtonMoreGames");
+        Button("ButtonMoreGames", canvas, typeof(MoreGamesButton));
         Ui("HouseAds", canvas, typeof(RawImage), typeof(AutoSyncMoreGames));
     }
 }

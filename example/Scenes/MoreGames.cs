@@ -47,6 +47,7 @@ public static partial class Host
         OnClick(image, () => MoreGamesManager.Instance.interstitialBanner.OpenMarketLink());
         OnClick(Ui("CloseAdButton", interstitial, typeof(Image), typeof(Button)), () => MoreGamesManager.Instance.interstitialBanner.Hide());
         Set(interstitial.GetComponent<InterstitialBanner>(), ("image", image.GetComponent<RawImage>()), ("loadingIcon", loadingIcon));
+        loadingIcon.GetComponent<LoadingIcon>().imageToCheck = image.GetComponent<RawImage>();
 
         var item = Ui("BannerItem", null, typeof(BannerItem));
         Set(item.GetComponent<BannerItem>(), ("icon", Ui("Icon", item, typeof(RawImage)).GetComponent<RawImage>()),

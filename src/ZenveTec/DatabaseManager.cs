@@ -91,7 +91,7 @@ namespace ZenveTec {
 
         void Complete() {
             Log("Config loaded. More games enabled on server: " + MoreGamesManager.enabledOnServer);
-            MoreGamesManager.Instance.ApplyConfig(EasyConfigFile.Instance);
+            StartCoroutine(ApplyConfig(MoreGamesManager.Instance));
 
             completed = true;
             if (OnCompleteInitialize != null) {
@@ -103,6 +103,12 @@ namespace ZenveTec {
             if (queued != null) {
                 queued();
             }
+        }
+
+        // A manager made just now syncs with its prefab in its Start, so the config goes on a frame later
+        IEnumerator ApplyConfig(MoreGamesManager manager) {
+            yield return null;
+            manager.ApplyConfig(EasyConfigFile.Instance);
         }
 
         void Fail() {

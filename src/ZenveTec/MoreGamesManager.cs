@@ -135,6 +135,7 @@ namespace ZenveTec {
             Log("Executing OnLoadedBannerData");
             if (container.activeInHierarchy) {
                 LoadBannerImages();
+                ShowLoadingPanel(false);
             }
             //After the first play, show interstitial ads automatically
             else if(PlayerPrefs.GetInt("_firstPlay") == 1) {
