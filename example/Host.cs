@@ -62,16 +62,13 @@ public static partial class Host
                     Engine.Frame();
                     break;
                 case "tap":
-                    Tap(words[1]);
-                    Engine.Frame();
+                    if (Tap(words[1])) Engine.Frame();
                     break;
                 case "press":
-                    Press(words[1]);
-                    Engine.Frame();
+                    if (Press(words[1])) Engine.Frame();
                     break;
                 case "contact":
-                    Contact(words[1], words[2], words.Count > 3 && words[3] == "end");
-                    Engine.Frame();
+                    if (Contact(words[1], words[2], words.Count > 3 && words[3] == "end")) Engine.Frame();
                     break;
                 case "mouse":
                     Move(new Vector3(Num(words[1]), Num(words[2]), 0));

@@ -85,26 +85,28 @@ public static partial class Host
         Safely(go.GetComponent<TouchEvents>()?.click);
     }
 
-    static void Tap(string name)
+    static bool Tap(string name)
     {
-        if (!Press(name)) return;
+        if (!Press(name)) return false;
         Engine.Frame();
         Release(true);
+        return true;
     }
 
     /// <summary>Two colliders touch (or, with end, part): each side's scripts get the physics message.</summary>
-    static void Contact(string first, string second, bool end)
+    static bool Contact(string first, string second, bool end)
     {
         GameObject a = Find(first, true), b = Find(second, true);
         if (!(a.GetComponent<Collider2D>() is Collider2D ca && ca.enabled && b.GetComponent<Collider2D>() is Collider2D cb && cb.enabled))
         {
             Console.WriteLine("no contact: " + first + " and " + second + " need a collider on each");
-            return;
+            return false;
         }
         bool trigger = ca.isTrigger || cb.isTrigger;
         string message = (trigger ? "OnTrigger" : "OnCollision") + (end ? "Exit2D" : "Enter2D");
         Send(a, message, trigger ? (object)cb : new Collision2D(b));
         Send(b, message, trigger ? (object)ca : new Collision2D(a));
+        return true;
     }
 
     /// <summary>The engine's message to every script on the object that has a method of that name.</summary>
