@@ -2,7 +2,6 @@
 // in Unity, and sends what the engine sends; a physics contact between two colliders; what a
 // scene file wires to a world object's touches.
 using System;
-using System.Linq;
 using System.Reflection;
 using Lean.Touch;
 using UnityEngine;
@@ -57,7 +56,7 @@ public static partial class Host
         pressed = go;
         Input.mousePosition = go.transform.position;
         Input.Press();
-        if (go.GetComponent<Collider2D>() != null) Send(go, "OnMouseDown");
+        if (go.GetComponent<Collider2D>() != null) go.SendMessage("OnMouseDown");
         Safely(go.GetComponent<TouchEvents>()?.down);
         return true;
     }
@@ -77,7 +76,7 @@ public static partial class Host
         pressed = null;
         Input.Release();
         if (go == null) return;
-        if (go.GetComponent<Collider2D>() != null) Send(go, "OnMouseUp");
+        if (go.GetComponent<Collider2D>() != null) go.SendMessage("OnMouseUp");
         Safely(go.GetComponent<TouchEvents>()?.up);
         if (!click || go == null || CantTouch(go) != null) return;
         Safely(go.GetComponent<Button>() is Button b ? b.onClick.Invoke : (Action)null);
@@ -104,20 +103,9 @@ public static partial class Host
         }
         bool trigger = ca.isTrigger || cb.isTrigger;
         string message = (trigger ? "OnTrigger" : "OnCollision") + (end ? "Exit2D" : "Enter2D");
-        Send(a, message, trigger ? (object)cb : new Collision2D(b));
-        Send(b, message, trigger ? (object)ca : new Collision2D(a));
+        a.SendMessage(message, trigger ? (object)cb : new Collision2D(b));
+        b.SendMessage(message, trigger ? (object)ca : new Collision2D(a));
         return true;
-    }
-
-    /// <summary>The engine's message to every script on the object that has a method of that name.</summary>
-    static void Send(GameObject go, string message, object arg = null)
-    {
-        foreach (var script in go.GetComponents<MonoBehaviour>())
-        {
-            var method = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(m => m.Name == message && m.GetParameters().Length == (arg == null ? 0 : 1));
-            if (method != null) Safely(() => method.Invoke(script, arg == null ? null : new[] { arg }));
-        }
     }
 
     /// <summary>Runs a script's handler; what it throws is logged, as the engine does.</summary>

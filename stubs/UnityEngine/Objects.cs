@@ -89,6 +89,12 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
+        /// <summary>Calls the method of that name, if it has one, on every script of the object.</summary>
+        public void SendMessage(string methodName, object value = null)
+        {
+            foreach (var script in GetComponents<MonoBehaviour>()) script.Call(methodName, value);
+        }
+
         public static GameObject Find(string name) =>
             Engine.objects.FirstOrDefault(o => !o.destroyed && !o.asset && o.name == name && o.activeInHierarchy);
     }
@@ -142,10 +148,11 @@ namespace UnityEngine
 
         public static void print(object message) => Debug.Log(message);
 
-        internal void Call(string method)
+        internal void Call(string method, object arg = null)
         {
-            var m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            try { m?.Invoke(this, null); }
+            var m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+                arg == null ? Type.EmptyTypes : new[] { arg.GetType() }, null);
+            try { m?.Invoke(this, arg == null ? null : new[] { arg }); }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
     }
