@@ -76,6 +76,11 @@ public static partial class Host
                     if (words.Count > 3 && words[3] == "up") Release();
                     Engine.Frame();
                     break;
+                case "turn":
+                    Screen.orientation = words[1] == "portrait" ? ScreenOrientation.Portrait
+                        : words[1] == "landscape" ? ScreenOrientation.LandscapeLeft : throw new HostError("turn portrait or landscape, not " + words[1]);
+                    Engine.Frame();
+                    break;
                 case "wait":
                     Engine.Run(Num(words[1]));
                     break;

@@ -2,11 +2,13 @@
 // in Unity, and sends what the engine sends; a physics contact between two colliders; what a
 // scene file wires to a world object's touches.
 using System;
+using System.Linq;
 using System.Reflection;
 using Lean.Touch;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using ZenveTec;
 
 /// <summary>What a scene file wires to a world object's touches (an EventTrigger; with lean, Lean Touch's drag).</summary>
 public class TouchEvents : MonoBehaviour
@@ -14,6 +16,9 @@ public class TouchEvents : MonoBehaviour
     public Action click, down, up;
     public bool lean;
 }
+
+/// <summary>What covers the screen while it is shown (a panel, a popup, a click blocker): it takes the touches on what lies under it.</summary>
+public class Cover : MonoBehaviour { }
 
 public static partial class Host
 {
@@ -37,6 +42,8 @@ public static partial class Host
     static string CantTouch(GameObject go)
     {
         if (!go.activeInHierarchy) return "is not shown";
+        var cover = Engine.Objects.LastOrDefault(o => o.activeInHierarchy && o.GetComponent<Cover>() != null && Under(go.transform, o.transform));
+        if (cover != null) return "is under " + cover.name;
         if (go.transform is RectTransform)
             return go.GetComponent<Button>() is Button b && !(b.enabled && b.interactable) ? "is a button that is off" : null;
         if (!(go.GetComponent<Collider2D>() is Collider2D c && c.enabled)) return "has no collider on";
@@ -45,6 +52,20 @@ public static partial class Host
             return "can't be dragged";
         return null;
     }
+
+    /// <summary>
+    /// Whether the cover is drawn over the object: not the cover, its children, or what comes after it under
+    /// its parent; the kept MoreGamesManager's canvas is drawn over every scene's.
+    /// </summary>
+    static bool Under(Transform t, Transform cover)
+    {
+        if (t.root.GetComponent<MoreGamesManager>() != null && cover.root.GetComponent<MoreGamesManager>() == null) return false;
+        for (; t != null; t = t.parent)
+            if (t == cover || (t.parent != null && t.parent == cover.parent && Index(t) > Index(cover))) return false;
+        return true;
+    }
+
+    static int Index(Transform t) => Enumerable.Range(0, t.parent.childCount).First(i => t.parent.GetChild(i) == t);
 
     /// <summary>A finger down on the object; it stays down until the pointer's release.</summary>
     static bool Press(string name)

@@ -36,6 +36,9 @@ public class HomeTests : TestBase
         Run("wait 0.5");
         Assert.Equal(0.8f, card.localScale.x, 3);
         Assert.Equal(0.8f, card.localScale.y, 3);
+        Run("tap btn_start");
+        Assert.Contains("no touch: btn_start is under panel", output.ToString());
+        Assert.DoesNotContain("[scene] Resepsionis", output.ToString());
 
         Run("tap panel");
         Assert.False(Find("panel").activeSelf);

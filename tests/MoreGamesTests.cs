@@ -46,6 +46,14 @@ public class MoreGamesTests : TestBase
         Run("tap \"BannerItem(Clone)#2\"");
         Assert.Contains("no touch: BannerItem(Clone)#2 is not shown", output.ToString());
         Assert.DoesNotContain("com.example.game4", output.ToString());
+
+        // Reopened by one tap, the panel shows once, and the featured banner opens the page of the banner it shows.
+        Func<int> shows = () => output.ToString().Split('\n').Count(l => l.Contains("Load banner images"));
+        int before = shows();
+        Run("tap btn_moreGame", "wait 0.7", "tap FeaturedBanner");
+        Assert.Equal(before + 1, shows());
+        string shown = Get<RawImage>("FeaturedBanner").texture.path.Split('/').Last().Replace("_banner.png", "");
+        Assert.Contains("open_market_url banner_featured=com.example." + shown, output.ToString());
     }
 
     [Fact]
@@ -63,6 +71,8 @@ public class MoreGamesTests : TestBase
         Assert.Equal("http://www.promo.example/img/game2_landscape.png", Get<RawImage>("Image").texture.path);
         Assert.Contains("track.php?bid=com.example.game2&type=landscape&impression=show", output.ToString());
 
+        Run("tap btn_start");
+        Assert.Contains("no touch: btn_start is under InterstitialBanner", output.ToString());
         Run("tap Image", "tap CloseAdButton");
         Assert.Contains("[url] https://play.example/store/apps/details?id=com.example.game2", output.ToString());
         Assert.Contains("track.php?bid=com.example.game2&type=landscape&impression=click", output.ToString());
@@ -135,8 +145,7 @@ public class MoreGamesTests : TestBase
         var featured = (RectTransform)Find("FeaturedBanner").transform;
         Assert.Equal(new Vector2(-300, 0), featured.anchoredPosition);
 
-        Screen.orientation = ScreenOrientation.Portrait;
-        Run("wait 0.1");
+        Run("turn portrait", "wait 0.1");
         var scaler = Get<CanvasScaler>("MoreGamesManager(Clone)");
         Assert.Equal((new Vector2(720, 1280), 0f), (scaler.referenceResolution, scaler.matchWidthOrHeight));
         Assert.Equal(new Vector2(0, 300), featured.anchoredPosition);
@@ -146,11 +155,9 @@ public class MoreGamesTests : TestBase
         featured.anchoredPosition = new Vector2(10, 20);
         Run("wait 0.1");
         Assert.Equal(new Vector2(10, 20), Resources.Load<TransformData>("Data/FeaturedBannerPortrait").anchoredPosition);
-        Screen.orientation = ScreenOrientation.LandscapeLeft;
-        Run("wait 0.1");
+        Run("turn landscape", "wait 0.1");
         Assert.Equal(new Vector2(-300, 0), featured.anchoredPosition);
-        Screen.orientation = ScreenOrientation.Portrait;
-        Run("wait 0.1");
+        Run("turn portrait", "wait 0.1");
         Assert.Equal(new Vector2(10, 20), featured.anchoredPosition);
     }
 }

@@ -14,8 +14,14 @@ public static partial class Host
         var canvas = Ui("Canvas");
         var btnStart = Button("btn_start", canvas);
         var btnCredit = Button("btn_credit", canvas);
-        var btnMoreGame = Button("btn_moreGame", canvas, typeof(MoreGamesButton));
-        var panel = Ui("panel", canvas, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
+        var btnMoreGame = Button("btn_moreGame", canvas, typeof(AutoSyncMoreGames));
+        var languageButton = Button("btn_language", canvas);
+        Ui("English", languageButton);
+        Ui("Bahasa Indonesia", languageButton);
+        var restore = Button("btn_restore", canvas);
+        var removeAds = Button("btn_removeAds", canvas, typeof(PurchaserButton));
+        // The credit panel and the language popup cover the menu: they come after it on the canvas.
+        var panel = Ui("panel", canvas, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(Cover));
         var credit = Ui("credit", panel, typeof(UnityEngine.UI.Image));
         credit.transform.localScale = Vector3.zero;
         panel.SetActive(false);
@@ -26,10 +32,7 @@ public static partial class Host
         OnClick(btnMoreGame, home.OpenMoreGame);
         OnClick(panel, home.CloseCredit);
 
-        var languageButton = Button("btn_language", canvas);
-        Ui("English", languageButton);
-        Ui("Bahasa Indonesia", languageButton);
-        var popUpPanel = Ui("popup panel", canvas);
+        var popUpPanel = Ui("popup panel", canvas, typeof(UnityEngine.UI.Image), typeof(Cover));
         var popUp = Ui("popup", popUpPanel);
         Ui("title", popUp, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>().text = "Language";
         var english = Button("English", popUp);
@@ -43,10 +46,10 @@ public static partial class Host
         OnClick(bahasa, () => selector.SelectLanguage(1));
 
         Obj("Purchaser", null, typeof(Purchaser));
-        OnClick(Button("btn_restore", canvas), () => Purchaser.instance.RestorePurchases());
-        Set(Button("btn_removeAds", canvas, typeof(PurchaserButton)).GetComponent<PurchaserButton>(),
+        OnClick(restore, () => Purchaser.instance.RestorePurchases());
+        Set(removeAds.GetComponent<PurchaserButton>(),
             ("androidProductName", "removeads"), ("iOSProductName", "removeads"));
-        Set(GameObject.Find("btn_removeAds").AddComponent<RemoveAd>(), ("removeAdsID", "removeads"));
+        Set(removeAds.AddComponent<RemoveAd>(), ("removeAdsID", "removeads"));
         var ads = Obj("AdSetup", null, typeof(DatabaseManager), typeof(AdSetup));
         ads.GetComponent<AdSetup>().autoLoadInterstitial = true;
         Obj("ClickEffect", null, typeof(ParticleSystem), typeof(ClickEffect));

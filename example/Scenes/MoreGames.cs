@@ -30,8 +30,9 @@ public static partial class Host
     {
         var root = Ui("MoreGamesManager", null, typeof(CanvasScaler));
         root.GetComponent<CanvasScaler>().referenceResolution = new Vector2(1280, 720);
+        // Drawn in this order: the blocker, the panel over it, the house ad over both.
+        var clickBlocker = Ui("ClickBlocker", root, typeof(Image), typeof(Cover));
         var container = Ui("Container", root, typeof(Image));
-        var clickBlocker = Ui("ClickBlocker", root, typeof(Image));
         var loadingPanel = Ui("LoadingPanel", container, typeof(Image));
         var featured = Ui("FeaturedBanner", container, typeof(RawImage), typeof(FeaturedBanner));
         featured.GetComponent<FeaturedBanner>().image = featured.GetComponent<RawImage>();
@@ -40,7 +41,7 @@ public static partial class Host
         OnClick(Ui("CloseButton", container, typeof(Image), typeof(Button)), () => MoreGamesManager.Instance.Hide());
         OnClick(Ui("PublisherButton", container, typeof(Image), typeof(Button)), () => MoreGamesManager.Instance.OpenPublisherPage());
 
-        var interstitial = Ui("InterstitialBanner", root, typeof(Image), typeof(InterstitialBanner));
+        var interstitial = Ui("InterstitialBanner", root, typeof(Image), typeof(InterstitialBanner), typeof(Cover));
         var image = Ui("Image", interstitial, typeof(RawImage), typeof(Button));
         var loadingIcon = Ui("LoadingIcon", interstitial, typeof(Image), typeof(LoadingIcon));
         // The prefab's buttons reach the copy that is kept: the one MoreGamesManager.Instance holds.
@@ -48,6 +49,9 @@ public static partial class Host
         OnClick(Ui("CloseAdButton", interstitial, typeof(Image), typeof(Button)), () => MoreGamesManager.Instance.interstitialBanner.Hide());
         Set(interstitial.GetComponent<InterstitialBanner>(), ("image", image.GetComponent<RawImage>()), ("loadingIcon", loadingIcon));
         loadingIcon.GetComponent<LoadingIcon>().imageToCheck = image.GetComponent<RawImage>();
+        // The prefab is saved with its covers hidden until shown.
+        clickBlocker.SetActive(false);
+        interstitial.SetActive(false);
 
         var item = Ui("BannerItem", null, typeof(BannerItem));
         Set(item.GetComponent<BannerItem>(), ("icon", Ui("Icon", item, typeof(RawImage)).GetComponent<RawImage>()),
