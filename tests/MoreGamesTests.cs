@@ -37,6 +37,7 @@ public class MoreGamesTests : TestBase
         string log = output.ToString();
         Assert.Contains("[url] https://play.example/store/apps/details?id=com.example.game3", log);
         Assert.Contains("track.php?bid=com.example.game3&type=landscape&impression=click", log);
+        Assert.Contains("open_market_url banner_item=com.example.game3", log);
         Assert.Contains("[url] https://play.example/store/apps/details?id=com.example.game5", log);
         Assert.Contains("[url] https://play.example/store/apps/dev?id=Example", log);
         Assert.False(Find("Container").activeSelf || Find("ClickBlocker").activeSelf);
@@ -54,6 +55,7 @@ public class MoreGamesTests : TestBase
         Assert.Equal(before + 1, shows());
         string shown = Get<RawImage>("FeaturedBanner").texture.path.Split('/').Last().Replace("_banner.png", "");
         Assert.Contains("open_market_url banner_featured=com.example." + shown, output.ToString());
+        Assert.Contains("track.php?bid=com.example." + shown + "&type=landscape&impression=click", output.ToString());
     }
 
     [Fact]

@@ -20,19 +20,12 @@ namespace ZenveTec {
         }
 
         public void OnPointerClick(PointerEventData eventData) {
-            OpenMarket(data, "banner_item");
-        }
-
-        /// <summary>
-        /// Opens a banner's store page and logs the click (where is the kind of banner clicked)
-        /// </summary>
-        internal static void OpenMarket(BannerData data, string where) {
             if (data == null) {
                 return;
             }
 
             Application.OpenURL(data.marketURL);
-            JalmevanAPI.LogEvent("open_market_url", where, data.bundleID);
+            JalmevanAPI.LogEvent("open_market_url", "banner_item", data.bundleID);
             if (MoreGamesManager.Instance.orientation == CommonOrientation.Landscape) {
                 Analytics.Log(data.bundleID, AnalyticsType.landscape, AnalyticsImpression.click);
             }

@@ -18,7 +18,18 @@ namespace ZenveTec {
         }
 
         public void OnPointerClick(PointerEventData eventData) {
-            BannerItem.OpenMarket(data, "banner_featured");
+            if (data == null) {
+                return;
+            }
+
+            Application.OpenURL(data.marketURL);
+            JalmevanAPI.LogEvent("open_market_url", "banner_featured", data.bundleID);
+            if (MoreGamesManager.Instance.orientation == CommonOrientation.Landscape) {
+                Analytics.Log(data.bundleID, AnalyticsType.landscape, AnalyticsImpression.click);
+            }
+            else {
+                Analytics.Log(data.bundleID, AnalyticsType.portrait, AnalyticsImpression.click);
+            }
         }
     }
 }
