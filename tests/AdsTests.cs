@@ -83,6 +83,10 @@ public class AdsTests : TestBase, IDisposable
         Run("tap ShowRewardedVideo");
         Assert.True(enabled("LoadRewardedVideo") && !enabled("ShowRewardedVideo"));
         Assert.Equal("Close rewarded video with success state? True", Get<Text>("DebugText").text);
+
+        // Shown with none loaded: the close still comes.
+        Get<AdDebug>("AdDebug").ShowRewardedVideo();
+        Assert.Equal("Close rewarded video with success state? False", Get<Text>("DebugText").text);
     }
 
     [Fact]

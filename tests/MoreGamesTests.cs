@@ -56,6 +56,11 @@ public class MoreGamesTests : TestBase
         string shown = Get<RawImage>("FeaturedBanner").texture.path.Split('/').Last().Replace("_banner.png", "");
         Assert.Contains("open_market_url banner_featured=com.example." + shown, output.ToString());
         Assert.Contains("track.php?bid=com.example." + shown + "&type=landscape&impression=click", output.ToString());
+
+        // On an iPhone the publisher button opens the iOS page.
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Run("tap PublisherButton");
+        Assert.Contains("[url] https://apps.example/developer/example/id0000000000", output.ToString());
     }
 
     [Fact]
@@ -99,6 +104,20 @@ public class MoreGamesTests : TestBase
         Assert.Equal("game3,game4,game5", Ids(BannerData.SmallBanners));
         Assert.Same(BannerData.SmallBanners, BannerData.FeaturedBanners);
         Assert.Empty(BannerData.GetNotInstalledBannerData());
+
+        // Every featured app installed: the small banners stand in for them and are listed once.
+        Restart();
+        AndroidJavaObject.installedPackages.AddRange(new[] { "com.example.game1", "com.example.game2" });
+        BannerData.Load();
+        Engine.Run(0.1f);
+        Assert.Equal("game3,game4,game5", Ids(BannerData.GetNotInstalledBannerData()));
+
+        // On an iPhone, with no Android bridge, every app counts as not installed.
+        Restart();
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        BannerData.Load();
+        Engine.Run(0.1f);
+        Assert.Equal("game1,game2", Ids(BannerData.FeaturedBanners));
     }
 
     [Fact]

@@ -256,6 +256,11 @@ namespace ZenveTec
                 onRewardedVideoLeaveApplication = onLeaveApplication;
                 HZIncentivizedAd.Show();
             }
+            else
+            {
+                Log("Rewarded video is not available.");
+                Execute(onClose);
+            }
         }
 
         void HandleRewardedVideoEvents(string adState, string adTag)

@@ -39,11 +39,11 @@ namespace ZenveTec
 
         public static bool IsAppInstalled(string bundleID)
         {
-            AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
             try
             {
+                AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
                 AndroidJavaObject launchIntent = packageManager.Call<AndroidJavaObject>(
                     "getPackageInfo", bundleID, packageManager.GetStatic<int>("GET_ACTIVITIES"));
                 //if it doesnt thow exception, the app is installed.

@@ -114,9 +114,9 @@ namespace ZenveTec
             if (isErrorLoadingXML)
                 Log("Error: " + xmldoc.error);
 
-            ProcessDoc(isErrorLoadingXML, xmldoc.text);
-
             isLoadingData = false;
+
+            ProcessDoc(isErrorLoadingXML, xmldoc.text);
         }
 
         static void ProcessDoc(bool isError, string data)
@@ -183,7 +183,7 @@ namespace ZenveTec
                 }
 
                 List<BannerData> newBannerList = new List<BannerData>();
-                newBannerList.AddRange(featuredBanners);
+                newBannerList.AddRange(featuredNotInstalled);
                 newBannerList.AddRange(smallBanners);
                 bannerList = newBannerList.ToArray();
 

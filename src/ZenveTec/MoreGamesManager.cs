@@ -283,7 +283,7 @@ namespace ZenveTec {
         }
 
         public void OpenPublisherPage() {
-            string url = androidPublisherURL;
+            string url = Application.platform == RuntimePlatform.IPhonePlayer ? IOSPublisherURL : androidPublisherURL;
 
             Log("open publisher page: " + url);
 

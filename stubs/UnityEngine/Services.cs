@@ -201,7 +201,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The phone's Java side: only the activity and its package manager; any other class throws as on a phone without it.</summary>
+    /// <summary>The phone's Java side: only the activity and its package manager; any other class throws as on a phone without it,
+    /// and every class off Android.</summary>
     public class AndroidJavaObject
     {
         /// <summary>The apps installed on the phone (empty unless the host or a test adds some).</summary>
@@ -210,6 +211,8 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args)
         {
+            if (Application.platform != RuntimePlatform.Android)
+                throw new Exception("AndroidJavaObject is not supported on " + Application.platform);
             if (className != "com.unity3d.player.UnityPlayer" && className != "activity" && className != "packageManager")
                 throw new Exception("java.lang.ClassNotFoundException: " + className);
             this.className = className;
