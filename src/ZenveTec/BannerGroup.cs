@@ -59,9 +59,9 @@ namespace ZenveTec
             if (isErrorLoadingXML)
                 Log("Error: " + xmldoc.error);
 
-            ProcessDoc(isErrorLoadingXML, xmldoc.text);
-
             isLoadingData = false;
+
+            ProcessDoc(isErrorLoadingXML, xmldoc.text);
         }
 
         static void ProcessDoc(bool isError, string data)
