@@ -17,17 +17,17 @@ public class CheckUnlock : MonoBehaviour
     {
         // Lock indices do not match the item ids checked, so gembok needs at least five entries in
         // this fixed order.
-        if(ItemManager.ItemUnlocked(0,3))
+        if(ItemManager.ItemUnlocked(ItemType.Shapes,3))
         {
           Destroy(gembok[2]);
         }
 
-        if(ItemManager.ItemUnlocked(0,4))
+        if(ItemManager.ItemUnlocked(ItemType.Shapes,4))
         {
           Destroy(gembok[3]);
         }
 
-        if(ItemManager.ItemUnlocked(1,2))
+        if(ItemManager.ItemUnlocked(ItemType.Chocolates,2))
         {
           Destroy(gembok[4]);
         }
@@ -36,7 +36,7 @@ public class CheckUnlock : MonoBehaviour
         // tween turns the tint white.
         for(int i=0; i<cetakan.Length; i++)
         {
-            if(ItemManager.ItemUnlocked(0, i))
+            if(ItemManager.ItemUnlocked(ItemType.Shapes, i))
             {
                 LeanTween.color(cetakan[i].GetComponent<RectTransform>(), Color.white, 0f);
                 cetakan[i].GetComponent<Button>().enabled=true;

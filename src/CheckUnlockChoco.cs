@@ -16,12 +16,12 @@ public class CheckUnlockChoco : MonoBehaviour
     {
         // gembokChoco needs at least five entries, and each is tied to a fixed item rather than
         // its own index.
-        if(ItemManager.ItemUnlocked(1,3))
+        if(ItemManager.ItemUnlocked(ItemType.Chocolates,3))
         {
           Destroy(gembokChoco[2]);
         }
 
-        if(ItemManager.ItemUnlocked(1,4))
+        if(ItemManager.ItemUnlocked(ItemType.Chocolates,4))
         {
           Destroy(gembokChoco[3]);
         }
@@ -35,7 +35,7 @@ public class CheckUnlockChoco : MonoBehaviour
         // tappable.
         for(int i=0; i<choco.Length; i++)
         {
-            if(ItemManager.ItemUnlocked(1, i))
+            if(ItemManager.ItemUnlocked(ItemType.Chocolates, i))
             {
                 choco[i].GetComponent<BoxCollider2D>().enabled=true;
                 animGembok[i].GetComponent<Animator>().Play("Open");

@@ -3,13 +3,13 @@ using UnityEngine;
 public class ItemManager {
 
     /// <summary>
-    /// The rows are wallpaper, floor and decoration, and 1 means unlocked. The first two entries of
+    /// The rows are moulds, chocolates and fruits, and 1 means unlocked. The first two entries of
     /// each row start unlocked.
     /// </summary>
     public static int[][] itemList = {
-        new int[]{1,1,0,0,0}, // wallpaper
-        new int[]{1,1,0,0,0}, // floor
-        new int[]{1,1,0,0,0,0,0}, // decoration index
+        new int[]{1,1,0,0,0}, // moulds
+        new int[]{1,1,0,0,0}, // chocolates
+        new int[]{1,1,0,0,0,0,0}, // fruits
     };
     public static Vector2 newUnlockedItemData;
     public static bool newItemUnlocked = false;
@@ -30,9 +30,7 @@ public class ItemManager {
     /// Returns true only for the value 1. Out-of-range indexes throw.
     /// </summary>
     public static bool ItemUnlocked(int itemType, int id){
-        bool unlocked = false;
-        unlocked = (itemList[itemType][id] == 1) ? true : false;
-        return unlocked;
+        return itemList[itemType][id] == 1;
     }
     private static int playCount = 0;
     /// <summary>
@@ -53,7 +51,7 @@ public class ItemManager {
         unlockedItems += 1;
         playCount = 0;
         
-        newUnlockedItemData = new Vector2((int)toUnlockItem.x, (int)toUnlockItem.y);
+        newUnlockedItemData = toUnlockItem;
         newItemUnlocked = true;
         SaveItems();
     }
