@@ -13,9 +13,9 @@ public class AlphaRingUI : MonoBehaviour
     /// Fades to 0 and back to 1, half a second each way, repeating with no end.
     /// </summary>
     void ReadyToAlpha(){
-        LeanTween.alpha(gameObject.GetComponent<RectTransform>(), 0f, .5f).setOnComplete(returnCapacity);
+        LeanTween.alpha(gameObject.GetComponent<RectTransform>(), 0f, .5f).setOnComplete(returnOpacity);
     }
-    void returnCapacity(){
+    void returnOpacity(){
         LeanTween.alpha(gameObject.GetComponent<RectTransform>(), 1f, .5f).setOnComplete(ReadyToAlpha);
     }
 

@@ -22,7 +22,7 @@ public class DragTopping : MonoBehaviour
             {
                 // If the topping isn't touching the chocolate, it falls off screen over 0.5 s and
                 // is then destroyed.
-                LeanTween.moveLocalY(gameObject, -10f, .5f).setOnComplete(ReturnLayer);
+                LeanTween.moveLocalY(gameObject, -10f, .5f).setOnComplete(DestroyTopping);
             }
             else
             {
@@ -76,7 +76,7 @@ public class DragTopping : MonoBehaviour
         }
 
     }
-    private void ReturnLayer()
+    private void DestroyTopping()
     {
         Destroy(gameObject);
     }

@@ -95,11 +95,11 @@ public class SceneResepsionis: Scene
             return;
         }
 
-        int secondShapeId = UnityEngine.Random.Range(0, allUnlockedShape.Count);
-        int secondChocoId = UnityEngine.Random.Range(0, allUnlockedChoco.Count);
+        int shapeIndex = UnityEngine.Random.Range(0, allUnlockedShape.Count);
+        int chocoIndex = UnityEngine.Random.Range(0, allUnlockedChoco.Count);
         
-        int shapeId = allUnlockedShape[secondShapeId];
-        int chocoId = allUnlockedChoco[secondChocoId];
+        int shapeId = allUnlockedShape[shapeIndex];
+        int chocoId = allUnlockedChoco[chocoIndex];
         // Before the first save the tutorial always orders id 0 for both, a box in plain
         // chocolate, whatever is unlocked.
         if(Reg.firstPlay == false)

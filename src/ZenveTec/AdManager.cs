@@ -101,9 +101,9 @@ namespace ZenveTec
         {
             try
             {
-                AndroidJavaClass unityActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                AndroidJavaObject unityActivityContext = unityActivity.GetStatic<AndroidJavaObject>("currentActivity");
-                AndroidJavaObject applicationContext = unityActivityContext.Call<AndroidJavaObject>("getApplicationContext");
+                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaObject applicationContext = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
 
                 AndroidJavaClass alSdkClass = new AndroidJavaClass("com.applovin.sdk.AppLovinSdk");
                 AndroidJavaObject settings = new AndroidJavaObject("com.applovin.sdk.AppLovinSdkSettings");

@@ -41,9 +41,9 @@ namespace ZenveTec
         {
             try
             {
-                AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-                AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
                 AndroidJavaObject launchIntent = packageManager.Call<AndroidJavaObject>(
                     "getPackageInfo", bundleID, packageManager.GetStatic<int>("GET_ACTIVITIES"));
                 //if it doesnt thow exception, the app is installed.
