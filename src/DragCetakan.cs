@@ -39,7 +39,6 @@ public class DragCetakan : MonoBehaviour
                 // This marks the chocolate step as done. Removing the collider stops it from being
                 // dragged again; the lid gets the same removal below.
                 Reg.StepMakeChocolate = "Choco Ready";
-                GameObject sceneManager = GameObject.Find("SceneManager");
                 Destroy(gameObject.GetComponent<BoxCollider2D>());
             }
 

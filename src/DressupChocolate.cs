@@ -68,7 +68,7 @@ public class DressupChocolate : Scene
             LeanTween.alpha(sprinkle, 0f, 0f);
             Reg.SprinklesSelected = id;
             // Animator state names must match the sprinkle ids.
-            animSprinkles.GetComponent<Animator>().Play(id);
+            animSprinkles.Play(id);
             tuangSprinkle = true;
             // Gives 1 or 2, so default is never reached.
             switch (UnityEngine.Random.Range(1, 3))

@@ -9,8 +9,8 @@ public class LanguageManager {
 	public static void OnLanguageChanged(Language selectedLanguage)
     {
         currentLanguange = selectedLanguage;
-        if (currentLanguange == Language.English) { Debug.Log("English"); };
-        if (currentLanguange == Language.BahasaIndonesia) { Debug.Log("Bahasa Indonesia"); };
+        if (currentLanguange == Language.English) { Debug.Log("English"); }
+        if (currentLanguange == Language.BahasaIndonesia) { Debug.Log("Bahasa Indonesia"); }
     }
 
     public static void OnLanguageButtonClicked() {

@@ -94,7 +94,7 @@ public class ScenePantry: Scene
             }
             Resound.PlaySFX("pour", false);
             // An unmatched id leaves idPlayAnim at its previous value, or null on the first pour.
-            animCoklat.GetComponent<Animator>().Play(idPlayAnim);
+            animCoklat.Play(idPlayAnim);
             tuangCoklat = true;
             if(tangantaps != null)
             {

@@ -108,8 +108,6 @@ public class SceneResepsionis: Scene
             chocoId = 0;
         }
 
-        // The shape id order here (cat is 3, star is 4) differs from the on-screen button order in
-        // HandleClick.
         switch (shapeId)
         {
             case 0:

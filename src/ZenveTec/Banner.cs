@@ -44,7 +44,7 @@ namespace ZenveTec
                 AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
                 AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
-                AndroidJavaObject launchIntent = packageManager.Call<AndroidJavaObject>(
+                packageManager.Call<AndroidJavaObject>(
                     "getPackageInfo", bundleID, packageManager.GetStatic<int>("GET_ACTIVITIES"));
                 //if it doesnt thow exception, the app is installed.
                 return true;

@@ -20,9 +20,7 @@ namespace ZenveTec {
         /// Create TransformData instance
         /// </summary>
         public static TransformData Create(string name = "TransformData") {
-            var asset = CreateInstance<TransformData>();
-            
-            return asset;
+            return CreateInstance<TransformData>();
         }
         
         public void SaveFrom(Transform transform) {
